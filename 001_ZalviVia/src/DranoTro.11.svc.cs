@@ -21,9 +21,6 @@ using Personify.DataServices.Serialization;
 
 namespace ZalviVia
 {
-	[ServiceBehavior(IncludeExceptionDetailInFaults = true)]
-	[AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Required)]
-	[JSONPSupportBehavior()]
 	public partial class DranoTro : DataService<PersonifyEntitiesBase>
 	{
 		/// <summary>

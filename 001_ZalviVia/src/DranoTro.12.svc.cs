@@ -4,25 +4,25 @@ using System.Data.Services;
 using System.Data.Services.Common;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using Milerel.DataServices.EF.Model.Base.DataModel;
+using Personify.DataServices.EF.Model.Base.DataModel;
 using System.Web;
 using System.Dynamic;
 using System.Web.SessionState;
 using System.Security;
-using Milerel.Logging;
+using Personify.Logging;
 using System.Diagnostics;
 using System.Web.Configuration;
-using Milerel.DataServices.Serialization;
-using Milerel.DataServices.Common;
-using Milerel.DataServices.Common.Exceptions;
-using Milerel.Persistence;
-using Milerel.DataServices.Common.Interfaces;
-using Milerel.DataServices.Common.Factories;
-using Milerel.DataServices.Common.Helpers;
+using Personify.DataServices.Serialization;
+using Personify.DataServices.Common;
+using Personify.DataServices.Common.Exceptions;
+using Personify.Persistence;
+using Personify.DataServices.Common.Interfaces;
+using Personify.DataServices.Common.Factories;
+using Personify.DataServices.Common.Helpers;
 
 namespace ZalviVia
 {
-    public partial class DranoTro : DataService<MilerelEntitiesBase>
+    public partial class DranoTro : DataService<PersonifyEntitiesBase>
     {
         [SingleResult]  
         [WebInvoke(Method = "POST", UriTemplate = "MobileApplyPaymentAndSaveOrder",BodyStyle=WebMessageBodyStyle.Bare)]
@@ -36,18 +36,18 @@ namespace ZalviVia
                 try
                 {
                     watch.Start();
-                    HttpContext.Current.Items[MilerelServiceOperationNameKey] = "MobileApplyPaymentAndSaveOrder";                    
+                    HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "MobileApplyPaymentAndSaveOrder";                    
                     _logger.Debug("{0}In 'MobileApplyPaymentAndSaveOrder' Service Operation{0}=============================", Environment.NewLine);
                     
                     Utils.CheckAPIFloorVersion(ModelAssemblyName, "MobileApplyPaymentAndSaveOrder");
 
-                    IServiceOperationManager manager = MilerelServiceOperationFactory.GetServiceOpManagerInstance("MobileApplyPaymentAndSaveOrder");
+                    IServiceOperationManager manager = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("MobileApplyPaymentAndSaveOrder");
                     _logger.Trace("Reading request content..");
                     string requestContents = OperationContext.Current.RequestContext.RequestMessage.ToReadableString();
                     LogServiceOperationRequest(requestContents);
                                             
                     _logger.Trace("Trying to deserialize the entity sent..");
-                    Milerel.DataServices.EF.Model.Base.DataModel.MobileApplyPaymentAndSaveOrderInput entity = requestContents.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.MobileApplyPaymentAndSaveOrderInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
+                    Personify.DataServices.EF.Model.Base.DataModel.MobileApplyPaymentAndSaveOrderInput entity = requestContents.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.MobileApplyPaymentAndSaveOrderInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
                     _logger.Trace("Deserialization done..Getting StateMgr ready..");
                     IBocStateProvider stateMgr = BocStateFactory.GetNewInstance();
                     _logger.Trace("StateMgr is ready..Trying to execute MobileApplyPaymentAndSaveOrder.DoProcess()..and serialize the response");
@@ -62,13 +62,13 @@ namespace ZalviVia
                 {
                     string message = string.Format("Exception occured while executing MobileApplyPaymentAndSaveOrder service operation: {0}", bex.ShortMessage);
                     _loggerRequestResponseServiceOperations.DebugException(message, bex);                    
-                    throw new System.Data.Services.DataServiceException(400, "MilerelError", bex.ShortMessage, "US-EN", bex);
+                    throw new System.Data.Services.DataServiceException(400, "PersonifyError", bex.ShortMessage, "US-EN", bex);
                 }
                 catch (RuntimeException rex)
                 {
                     string message = string.Format("Runtime exception occured while executing MobileApplyPaymentAndSaveOrder service operation: {0}", rex.Message);
                     _loggerRequestResponseServiceOperations.ErrorException(message, rex);
-                    throw new System.Data.Services.DataServiceException(400, "MilerelRuntimeError", message, "US-EN", rex);
+                    throw new System.Data.Services.DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", rex);
                 }
                 catch (Exception ex)
                 {
@@ -82,7 +82,7 @@ namespace ZalviVia
             finally
             {           
                 
-                HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+                HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
             }                                    
         }
 
@@ -98,18 +98,18 @@ namespace ZalviVia
                 try
                 {
                     watch.Start();
-                    HttpContext.Current.Items[MilerelServiceOperationNameKey] = "MobileDeleteAddress";                    
+                    HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "MobileDeleteAddress";                    
                     _logger.Debug("{0}In 'MobileDeleteAddress' Service Operation{0}=============================", Environment.NewLine);
                     
                     Utils.CheckAPIFloorVersion(ModelAssemblyName, "MobileDeleteAddress");
 
-                    IServiceOperationManager manager = MilerelServiceOperationFactory.GetServiceOpManagerInstance("MobileDeleteAddress");
+                    IServiceOperationManager manager = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("MobileDeleteAddress");
                     _logger.Trace("Reading request content..");
                     string requestContents = OperationContext.Current.RequestContext.RequestMessage.ToReadableString();
                     LogServiceOperationRequest(requestContents);
                                             
                     _logger.Trace("Trying to deserialize the entity sent..");
-                    Milerel.DataServices.EF.Model.Base.DataModel.MobileDeleteAddressInput entity = requestContents.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.MobileDeleteAddressInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
+                    Personify.DataServices.EF.Model.Base.DataModel.MobileDeleteAddressInput entity = requestContents.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.MobileDeleteAddressInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
                     _logger.Trace("Deserialization done..Getting StateMgr ready..");
                     IBocStateProvider stateMgr = BocStateFactory.GetNewInstance();
                     _logger.Trace("StateMgr is ready..Trying to execute MobileDeleteAddress.DoProcess()..and serialize the response");
@@ -124,13 +124,13 @@ namespace ZalviVia
                 {
                     string message = string.Format("Exception occured while executing MobileDeleteAddress service operation: {0}", bex.ShortMessage);
                     _loggerRequestResponseServiceOperations.DebugException(message, bex);                    
-                    throw new System.Data.Services.DataServiceException(400, "MilerelError", bex.ShortMessage, "US-EN", bex);
+                    throw new System.Data.Services.DataServiceException(400, "PersonifyError", bex.ShortMessage, "US-EN", bex);
                 }
                 catch (RuntimeException rex)
                 {
                     string message = string.Format("Runtime exception occured while executing MobileDeleteAddress service operation: {0}", rex.Message);
                     _loggerRequestResponseServiceOperations.ErrorException(message, rex);
-                    throw new System.Data.Services.DataServiceException(400, "MilerelRuntimeError", message, "US-EN", rex);
+                    throw new System.Data.Services.DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", rex);
                 }
                 catch (Exception ex)
                 {
@@ -144,7 +144,7 @@ namespace ZalviVia
             finally
             {           
                 
-                HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+                HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
             }                                    
         }
 
@@ -160,18 +160,18 @@ namespace ZalviVia
                 try
                 {
                     watch.Start();
-                    HttpContext.Current.Items[MilerelServiceOperationNameKey] = "MobileDeleteCommunication";                    
+                    HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "MobileDeleteCommunication";                    
                     _logger.Debug("{0}In 'MobileDeleteCommunication' Service Operation{0}=============================", Environment.NewLine);
                     
                     Utils.CheckAPIFloorVersion(ModelAssemblyName, "MobileDeleteCommunication");
 
-                    IServiceOperationManager manager = MilerelServiceOperationFactory.GetServiceOpManagerInstance("MobileDeleteCommunication");
+                    IServiceOperationManager manager = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("MobileDeleteCommunication");
                     _logger.Trace("Reading request content..");
                     string requestContents = OperationContext.Current.RequestContext.RequestMessage.ToReadableString();
                     LogServiceOperationRequest(requestContents);
                                             
                     _logger.Trace("Trying to deserialize the entity sent..");
-                    Milerel.DataServices.EF.Model.Base.DataModel.MobileDeleteCommunicationInput entity = requestContents.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.MobileDeleteCommunicationInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
+                    Personify.DataServices.EF.Model.Base.DataModel.MobileDeleteCommunicationInput entity = requestContents.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.MobileDeleteCommunicationInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
                     _logger.Trace("Deserialization done..Getting StateMgr ready..");
                     IBocStateProvider stateMgr = BocStateFactory.GetNewInstance();
                     _logger.Trace("StateMgr is ready..Trying to execute MobileDeleteCommunication.DoProcess()..and serialize the response");
@@ -186,13 +186,13 @@ namespace ZalviVia
                 {
                     string message = string.Format("Exception occured while executing MobileDeleteCommunication service operation: {0}", bex.ShortMessage);
                     _loggerRequestResponseServiceOperations.DebugException(message, bex);                    
-                    throw new System.Data.Services.DataServiceException(400, "MilerelError", bex.ShortMessage, "US-EN", bex);
+                    throw new System.Data.Services.DataServiceException(400, "PersonifyError", bex.ShortMessage, "US-EN", bex);
                 }
                 catch (RuntimeException rex)
                 {
                     string message = string.Format("Runtime exception occured while executing MobileDeleteCommunication service operation: {0}", rex.Message);
                     _loggerRequestResponseServiceOperations.ErrorException(message, rex);
-                    throw new System.Data.Services.DataServiceException(400, "MilerelRuntimeError", message, "US-EN", rex);
+                    throw new System.Data.Services.DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", rex);
                 }
                 catch (Exception ex)
                 {
@@ -206,7 +206,7 @@ namespace ZalviVia
             finally
             {           
                 
-                HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+                HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
             }                                    
         }
 
@@ -222,18 +222,18 @@ namespace ZalviVia
                 try
                 {
                     watch.Start();
-                    HttpContext.Current.Items[MilerelServiceOperationNameKey] = "MobileGetAutheBusinessURL";                    
+                    HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "MobileGetAutheBusinessURL";                    
                     _logger.Debug("{0}In 'MobileGetAutheBusinessURL' Service Operation{0}=============================", Environment.NewLine);
                     
                     Utils.CheckAPIFloorVersion(ModelAssemblyName, "MobileGetAutheBusinessURL");
 
-                    IServiceOperationManager manager = MilerelServiceOperationFactory.GetServiceOpManagerInstance("MobileGetAutheBusinessURL");
+                    IServiceOperationManager manager = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("MobileGetAutheBusinessURL");
                     _logger.Trace("Reading request content..");
                     string requestContents = OperationContext.Current.RequestContext.RequestMessage.ToReadableString();
                     LogServiceOperationRequest(requestContents);
                                             
                     _logger.Trace("Trying to deserialize the entity sent..");
-                    Milerel.DataServices.EF.Model.Base.DataModel.MobileGetAutheBusinessURLInput entity = requestContents.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.MobileGetAutheBusinessURLInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
+                    Personify.DataServices.EF.Model.Base.DataModel.MobileGetAutheBusinessURLInput entity = requestContents.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.MobileGetAutheBusinessURLInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
                     _logger.Trace("Deserialization done..Getting StateMgr ready..");
                     IBocStateProvider stateMgr = BocStateFactory.GetNewInstance();
                     _logger.Trace("StateMgr is ready..Trying to execute MobileGetAutheBusinessURL.DoProcess()..and serialize the response");
@@ -248,13 +248,13 @@ namespace ZalviVia
                 {
                     string message = string.Format("Exception occured while executing MobileGetAutheBusinessURL service operation: {0}", bex.ShortMessage);
                     _loggerRequestResponseServiceOperations.DebugException(message, bex);                    
-                    throw new System.Data.Services.DataServiceException(400, "MilerelError", bex.ShortMessage, "US-EN", bex);
+                    throw new System.Data.Services.DataServiceException(400, "PersonifyError", bex.ShortMessage, "US-EN", bex);
                 }
                 catch (RuntimeException rex)
                 {
                     string message = string.Format("Runtime exception occured while executing MobileGetAutheBusinessURL service operation: {0}", rex.Message);
                     _loggerRequestResponseServiceOperations.ErrorException(message, rex);
-                    throw new System.Data.Services.DataServiceException(400, "MilerelRuntimeError", message, "US-EN", rex);
+                    throw new System.Data.Services.DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", rex);
                 }
                 catch (Exception ex)
                 {
@@ -268,7 +268,7 @@ namespace ZalviVia
             finally
             {           
                 
-                HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+                HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
             }                                    
         }
 
@@ -284,18 +284,18 @@ namespace ZalviVia
                 try
                 {
                     watch.Start();
-                    HttpContext.Current.Items[MilerelServiceOperationNameKey] = "MobileGetContactItemDetail";                    
+                    HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "MobileGetContactItemDetail";                    
                     _logger.Debug("{0}In 'MobileGetContactItemDetail' Service Operation{0}=============================", Environment.NewLine);
                     
                     Utils.CheckAPIFloorVersion(ModelAssemblyName, "MobileGetContactItemDetail");
 
-                    IServiceOperationManager manager = MilerelServiceOperationFactory.GetServiceOpManagerInstance("MobileGetContactItemDetail");
+                    IServiceOperationManager manager = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("MobileGetContactItemDetail");
                     _logger.Trace("Reading request content..");
                     string requestContents = OperationContext.Current.RequestContext.RequestMessage.ToReadableString();
                     LogServiceOperationRequest(requestContents);
                                             
                     _logger.Trace("Trying to deserialize the entity sent..");
-                    Milerel.DataServices.EF.Model.Base.DataModel.MobileGetContactItemDetailInput entity = requestContents.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.MobileGetContactItemDetailInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
+                    Personify.DataServices.EF.Model.Base.DataModel.MobileGetContactItemDetailInput entity = requestContents.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.MobileGetContactItemDetailInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
                     _logger.Trace("Deserialization done..Getting StateMgr ready..");
                     IBocStateProvider stateMgr = BocStateFactory.GetNewInstance();
                     _logger.Trace("StateMgr is ready..Trying to execute MobileGetContactItemDetail.DoProcess()..and serialize the response");
@@ -310,13 +310,13 @@ namespace ZalviVia
                 {
                     string message = string.Format("Exception occured while executing MobileGetContactItemDetail service operation: {0}", bex.ShortMessage);
                     _loggerRequestResponseServiceOperations.DebugException(message, bex);                    
-                    throw new System.Data.Services.DataServiceException(400, "MilerelError", bex.ShortMessage, "US-EN", bex);
+                    throw new System.Data.Services.DataServiceException(400, "PersonifyError", bex.ShortMessage, "US-EN", bex);
                 }
                 catch (RuntimeException rex)
                 {
                     string message = string.Format("Runtime exception occured while executing MobileGetContactItemDetail service operation: {0}", rex.Message);
                     _loggerRequestResponseServiceOperations.ErrorException(message, rex);
-                    throw new System.Data.Services.DataServiceException(400, "MilerelRuntimeError", message, "US-EN", rex);
+                    throw new System.Data.Services.DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", rex);
                 }
                 catch (Exception ex)
                 {
@@ -330,7 +330,7 @@ namespace ZalviVia
             finally
             {           
                 
-                HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+                HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
             }                                    
         }
 
@@ -346,18 +346,18 @@ namespace ZalviVia
                 try
                 {
                     watch.Start();
-                    HttpContext.Current.Items[MilerelServiceOperationNameKey] = "MobileGetContactListing";                    
+                    HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "MobileGetContactListing";                    
                     _logger.Debug("{0}In 'MobileGetContactListing' Service Operation{0}=============================", Environment.NewLine);
                     
                     Utils.CheckAPIFloorVersion(ModelAssemblyName, "MobileGetContactListing");
 
-                    IServiceOperationManager manager = MilerelServiceOperationFactory.GetServiceOpManagerInstance("MobileGetContactListing");
+                    IServiceOperationManager manager = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("MobileGetContactListing");
                     _logger.Trace("Reading request content..");
                     string requestContents = OperationContext.Current.RequestContext.RequestMessage.ToReadableString();
                     LogServiceOperationRequest(requestContents);
                                             
                     _logger.Trace("Trying to deserialize the entity sent..");
-                    Milerel.DataServices.EF.Model.Base.DataModel.MobileGetContactListingInput entity = requestContents.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.MobileGetContactListingInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
+                    Personify.DataServices.EF.Model.Base.DataModel.MobileGetContactListingInput entity = requestContents.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.MobileGetContactListingInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
                     _logger.Trace("Deserialization done..Getting StateMgr ready..");
                     IBocStateProvider stateMgr = BocStateFactory.GetNewInstance();
                     _logger.Trace("StateMgr is ready..Trying to execute MobileGetContactListing.DoProcess()..and serialize the response");
@@ -372,13 +372,13 @@ namespace ZalviVia
                 {
                     string message = string.Format("Exception occured while executing MobileGetContactListing service operation: {0}", bex.ShortMessage);
                     _loggerRequestResponseServiceOperations.DebugException(message, bex);                    
-                    throw new System.Data.Services.DataServiceException(400, "MilerelError", bex.ShortMessage, "US-EN", bex);
+                    throw new System.Data.Services.DataServiceException(400, "PersonifyError", bex.ShortMessage, "US-EN", bex);
                 }
                 catch (RuntimeException rex)
                 {
                     string message = string.Format("Runtime exception occured while executing MobileGetContactListing service operation: {0}", rex.Message);
                     _loggerRequestResponseServiceOperations.ErrorException(message, rex);
-                    throw new System.Data.Services.DataServiceException(400, "MilerelRuntimeError", message, "US-EN", rex);
+                    throw new System.Data.Services.DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", rex);
                 }
                 catch (Exception ex)
                 {
@@ -392,7 +392,7 @@ namespace ZalviVia
             finally
             {           
                 
-                HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+                HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
             }                                    
         }
 
@@ -408,18 +408,18 @@ namespace ZalviVia
                 try
                 {
                     watch.Start();
-                    HttpContext.Current.Items[MilerelServiceOperationNameKey] = "MobileGetCustomerPreferences";                    
+                    HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "MobileGetCustomerPreferences";                    
                     _logger.Debug("{0}In 'MobileGetCustomerPreferences' Service Operation{0}=============================", Environment.NewLine);
                     
                     Utils.CheckAPIFloorVersion(ModelAssemblyName, "MobileGetCustomerPreferences");
 
-                    IServiceOperationManager manager = MilerelServiceOperationFactory.GetServiceOpManagerInstance("MobileGetCustomerPreferences");
+                    IServiceOperationManager manager = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("MobileGetCustomerPreferences");
                     _logger.Trace("Reading request content..");
                     string requestContents = OperationContext.Current.RequestContext.RequestMessage.ToReadableString();
                     LogServiceOperationRequest(requestContents);
                                             
                     _logger.Trace("Trying to deserialize the entity sent..");
-                    Milerel.DataServices.EF.Model.Base.DataModel.MobileGetCustomerPreferencesInput entity = requestContents.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.MobileGetCustomerPreferencesInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
+                    Personify.DataServices.EF.Model.Base.DataModel.MobileGetCustomerPreferencesInput entity = requestContents.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.MobileGetCustomerPreferencesInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
                     _logger.Trace("Deserialization done..Getting StateMgr ready..");
                     IBocStateProvider stateMgr = BocStateFactory.GetNewInstance();
                     _logger.Trace("StateMgr is ready..Trying to execute MobileGetCustomerPreferences.DoProcess()..and serialize the response");
@@ -434,13 +434,13 @@ namespace ZalviVia
                 {
                     string message = string.Format("Exception occured while executing MobileGetCustomerPreferences service operation: {0}", bex.ShortMessage);
                     _loggerRequestResponseServiceOperations.DebugException(message, bex);                    
-                    throw new System.Data.Services.DataServiceException(400, "MilerelError", bex.ShortMessage, "US-EN", bex);
+                    throw new System.Data.Services.DataServiceException(400, "PersonifyError", bex.ShortMessage, "US-EN", bex);
                 }
                 catch (RuntimeException rex)
                 {
                     string message = string.Format("Runtime exception occured while executing MobileGetCustomerPreferences service operation: {0}", rex.Message);
                     _loggerRequestResponseServiceOperations.ErrorException(message, rex);
-                    throw new System.Data.Services.DataServiceException(400, "MilerelRuntimeError", message, "US-EN", rex);
+                    throw new System.Data.Services.DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", rex);
                 }
                 catch (Exception ex)
                 {
@@ -454,7 +454,7 @@ namespace ZalviVia
             finally
             {           
                 
-                HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+                HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
             }                                    
         }
 

@@ -10,16 +10,11 @@ using System.ServiceModel.Channels;
 
 using System.Web;
 
-using Personify.DataServices.Common.Configuration;
 using Personify.DataServices.Common.Exceptions;
 using Personify.DataServices.Common.Helpers;
 using Personify.DataServices.Serialization;
 using Personify.DataServices.Common.Factories;
 using Personify.DataServices.Common.Interfaces;
-using Personify.DataServices.Common.Extensions;
-using Personify.DataServices.Serialization.Core;
-using Personify.DataServices.Serialization.Providers;
-using Personify.DataServices.Serialization.Enums;
 
 //Persistence
 using Personify.Persistence;

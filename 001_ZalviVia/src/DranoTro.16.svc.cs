@@ -1,11 +1,11 @@
-using Milerel.DataServices.Common.Exceptions;
-using Milerel.DataServices.Common.Factories;
-using Milerel.DataServices.Common.Helpers;
-using Milerel.DataServices.Common.Interfaces;
-using Milerel.DataServices.EF.Model.Base.DataModel;
-using Milerel.DataServices.Serialization;
-using Milerel.Logging;
-using Milerel.Persistence;
+using Personify.DataServices.Common.Exceptions;
+using Personify.DataServices.Common.Factories;
+using Personify.DataServices.Common.Helpers;
+using Personify.DataServices.Common.Interfaces;
+using Personify.DataServices.EF.Model.Base.DataModel;
+using Personify.DataServices.Serialization;
+using Personify.Logging;
+using Personify.Persistence;
 using System;
 using System.Data.Services;
 using System.Data.Services.Common;
@@ -20,7 +20,7 @@ using System.Xml.Linq;
 
 namespace ZalviVia
 {
-    public partial class DranoTro : DataService<Milerel.DataServices.EF.Model.Base.DataModel.MilerelEntitiesBase>
+    public partial class DranoTro : DataService<Personify.DataServices.EF.Model.Base.DataModel.PersonifyEntitiesBase>
     {
 //DON'T MODIFY/DELETE ANY COMMENTS/CODE ABOVE THIS LINE
 
@@ -41,12 +41,12 @@ namespace ZalviVia
 			timer.Start();
 
 			//Store Service Operation Name for further Processing in this context ie., thread
-			HttpContext.Current.Items[MilerelServiceOperationNameKey] = "PayOrder";
+			HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "PayOrder";
 			_logger.Debug("{0}In 'PayOrder' Service Operation{0}=============================", Environment.NewLine);
 
 			Utils.CheckAPIFloorVersion(ModelAssemblyName, "PayOrder");
 
-			IServiceOperationManager opMgr = MilerelServiceOperationFactory.GetServiceOpManagerInstance("PayOrder");
+			IServiceOperationManager opMgr = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("PayOrder");
 
 			_logger.Trace("Reading request content..");
 
@@ -54,7 +54,7 @@ namespace ZalviVia
 			LogServiceOperationRequest(requestContent);
 			_logger.Trace("Trying to deserialize the entity sent..");
 
-			Milerel.DataServices.EF.Model.Base.DataModel.PayOrderInput inpObj = (Milerel.DataServices.EF.Model.Base.DataModel.PayOrderInput)(requestContent.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.PayOrderInput>((GetSourceFormatting(HttpContext.Current.Request.ContentType))));
+			Personify.DataServices.EF.Model.Base.DataModel.PayOrderInput inpObj = (Personify.DataServices.EF.Model.Base.DataModel.PayOrderInput)(requestContent.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.PayOrderInput>((GetSourceFormatting(HttpContext.Current.Request.ContentType))));
 			_logger.Trace("Deserialization done..Getting StateMgr ready..");
 
 			IBocStateProvider stateMgr = BocStateFactory.GetNewInstance();
@@ -77,15 +77,15 @@ namespace ZalviVia
 
 			_loggerRequestResponseServiceOperations.DebugException(msg, ex); //log it as debug coz..it does not indicate the service operation is down!
 
-			throw new DataServiceException((int)HttpStatusCode.BadRequest, "MilerelError", ex.ShortMessage, "US-EN", ex);
+			throw new DataServiceException((int)HttpStatusCode.BadRequest, "PersonifyError", ex.ShortMessage, "US-EN", ex);
 		}
-		catch (Milerel.DataServices.Common.Exceptions.RuntimeException ex)
+		catch (Personify.DataServices.Common.Exceptions.RuntimeException ex)
 		{
 			var msg = string.Format("Runtime exception occured while executing PayOrder service operation: {0}", ex.Message);
 
 			_loggerRequestResponseServiceOperations.ErrorException(msg, ex);
 
-			throw new DataServiceException((int)HttpStatusCode.BadRequest, "MilerelRuntimeError", msg, "US-EN", ex);
+			throw new DataServiceException((int)HttpStatusCode.BadRequest, "PersonifyRuntimeError", msg, "US-EN", ex);
 		}
 		catch (Exception ex)
 		{
@@ -93,12 +93,12 @@ namespace ZalviVia
 
 			_loggerRequestResponseServiceOperations.ErrorException(msg, ex);
 
-			throw Milerel.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(ex);
+			throw Personify.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(ex);
 		}
 		finally
 		{
-			//remove MilerelServiceOperationNameKey from the collection 
-			HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+			//remove PersonifyServiceOperationNameKey from the collection 
+			HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 		}
 	}
 
@@ -119,12 +119,12 @@ namespace ZalviVia
 			timer.Start();
 
 			//Store Service Operation Name for further Processing in this context ie., thread
-			HttpContext.Current.Items[MilerelServiceOperationNameKey] = "ProductStarRatingAddNew";
+			HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "ProductStarRatingAddNew";
 			_logger.Debug("{0}In 'ProductStarRatingAddNew' Service Operation{0}=============================", Environment.NewLine);
 
 			Utils.CheckAPIFloorVersion(ModelAssemblyName, "ProductStarRatingAddNew");
 
-			IServiceOperationManager opMgr = MilerelServiceOperationFactory.GetServiceOpManagerInstance("ProductStarRatingAddNew");
+			IServiceOperationManager opMgr = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("ProductStarRatingAddNew");
 
 			_logger.Trace("Reading request content..");
 
@@ -132,7 +132,7 @@ namespace ZalviVia
 			LogServiceOperationRequest(requestContent);
 			_logger.Trace("Trying to deserialize the entity sent..");
 
-			Milerel.DataServices.EF.Model.Base.DataModel.ProductStarRatingAddNewInput inpObj = (Milerel.DataServices.EF.Model.Base.DataModel.ProductStarRatingAddNewInput)(requestContent.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.ProductStarRatingAddNewInput>((GetSourceFormatting(HttpContext.Current.Request.ContentType))));
+			Personify.DataServices.EF.Model.Base.DataModel.ProductStarRatingAddNewInput inpObj = (Personify.DataServices.EF.Model.Base.DataModel.ProductStarRatingAddNewInput)(requestContent.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.ProductStarRatingAddNewInput>((GetSourceFormatting(HttpContext.Current.Request.ContentType))));
 			_logger.Trace("Deserialization done..Getting StateMgr ready..");
 
 			IBocStateProvider stateMgr = BocStateFactory.GetNewInstance();
@@ -155,15 +155,15 @@ namespace ZalviVia
 
 			_loggerRequestResponseServiceOperations.DebugException(msg, ex); //log it as debug coz..it does not indicate the service operation is down!
 
-			throw new DataServiceException((int)HttpStatusCode.BadRequest, "MilerelError", ex.ShortMessage, "US-EN", ex);
+			throw new DataServiceException((int)HttpStatusCode.BadRequest, "PersonifyError", ex.ShortMessage, "US-EN", ex);
 		}
-		catch (Milerel.DataServices.Common.Exceptions.RuntimeException ex)
+		catch (Personify.DataServices.Common.Exceptions.RuntimeException ex)
 		{
 			var msg = string.Format("Runtime exception occured while executing ProductStarRatingAddNew service operation: {0}", ex.Message);
 
 			_loggerRequestResponseServiceOperations.ErrorException(msg, ex);
 
-			throw new DataServiceException((int)HttpStatusCode.BadRequest, "MilerelRuntimeError", msg, "US-EN", ex);
+			throw new DataServiceException((int)HttpStatusCode.BadRequest, "PersonifyRuntimeError", msg, "US-EN", ex);
 		}
 		catch (Exception ex)
 		{
@@ -171,12 +171,12 @@ namespace ZalviVia
 
 			_loggerRequestResponseServiceOperations.ErrorException(msg, ex);
 
-			throw Milerel.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(ex);
+			throw Personify.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(ex);
 		}
 		finally
 		{
-			//remove MilerelServiceOperationNameKey from the collection 
-			HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+			//remove PersonifyServiceOperationNameKey from the collection 
+			HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 		}
 	}
 
@@ -197,12 +197,12 @@ namespace ZalviVia
 			timer.Start();
 
 			//Store Service Operation Name for further Processing in this context ie., thread
-			HttpContext.Current.Items[MilerelServiceOperationNameKey] = "ProductStarRatingReportAbuse";
+			HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "ProductStarRatingReportAbuse";
 			_logger.Debug("{0}In 'ProductStarRatingReportAbuse' Service Operation{0}=============================", Environment.NewLine);
 
 			Utils.CheckAPIFloorVersion(ModelAssemblyName, "ProductStarRatingReportAbuse");
 
-			IServiceOperationManager opMgr = MilerelServiceOperationFactory.GetServiceOpManagerInstance("ProductStarRatingReportAbuse");
+			IServiceOperationManager opMgr = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("ProductStarRatingReportAbuse");
 
 			_logger.Trace("Reading request content..");
 
@@ -210,7 +210,7 @@ namespace ZalviVia
 			LogServiceOperationRequest(requestContent);
 			_logger.Trace("Trying to deserialize the entity sent..");
 
-			Milerel.DataServices.EF.Model.Base.DataModel.ProductStarRatingReportAbuseInput inpObj = (Milerel.DataServices.EF.Model.Base.DataModel.ProductStarRatingReportAbuseInput)(requestContent.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.ProductStarRatingReportAbuseInput>((GetSourceFormatting(HttpContext.Current.Request.ContentType))));
+			Personify.DataServices.EF.Model.Base.DataModel.ProductStarRatingReportAbuseInput inpObj = (Personify.DataServices.EF.Model.Base.DataModel.ProductStarRatingReportAbuseInput)(requestContent.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.ProductStarRatingReportAbuseInput>((GetSourceFormatting(HttpContext.Current.Request.ContentType))));
 			_logger.Trace("Deserialization done..Getting StateMgr ready..");
 
 			IBocStateProvider stateMgr = BocStateFactory.GetNewInstance();
@@ -233,15 +233,15 @@ namespace ZalviVia
 
 			_loggerRequestResponseServiceOperations.DebugException(msg, ex); //log it as debug coz..it does not indicate the service operation is down!
 
-			throw new DataServiceException((int)HttpStatusCode.BadRequest, "MilerelError", ex.ShortMessage, "US-EN", ex);
+			throw new DataServiceException((int)HttpStatusCode.BadRequest, "PersonifyError", ex.ShortMessage, "US-EN", ex);
 		}
-		catch (Milerel.DataServices.Common.Exceptions.RuntimeException ex)
+		catch (Personify.DataServices.Common.Exceptions.RuntimeException ex)
 		{
 			var msg = string.Format("Runtime exception occured while executing ProductStarRatingReportAbuse service operation: {0}", ex.Message);
 
 			_loggerRequestResponseServiceOperations.ErrorException(msg, ex);
 
-			throw new DataServiceException((int)HttpStatusCode.BadRequest, "MilerelRuntimeError", msg, "US-EN", ex);
+			throw new DataServiceException((int)HttpStatusCode.BadRequest, "PersonifyRuntimeError", msg, "US-EN", ex);
 		}
 		catch (Exception ex)
 		{
@@ -249,12 +249,12 @@ namespace ZalviVia
 
 			_loggerRequestResponseServiceOperations.ErrorException(msg, ex);
 
-			throw Milerel.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(ex);
+			throw Personify.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(ex);
 		}
 		finally
 		{
-			//remove MilerelServiceOperationNameKey from the collection 
-			HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+			//remove PersonifyServiceOperationNameKey from the collection 
+			HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 		}
 	}
 
@@ -275,12 +275,12 @@ namespace ZalviVia
 			timer.Start();
 
 			//Store Service Operation Name for further Processing in this context ie., thread
-			HttpContext.Current.Items[MilerelServiceOperationNameKey] = "ReverseReceipt";
+			HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "ReverseReceipt";
 			_logger.Debug("{0}In 'ReverseReceipt' Service Operation{0}=============================", Environment.NewLine);
 
 			Utils.CheckAPIFloorVersion(ModelAssemblyName, "ReverseReceipt");
 
-			IServiceOperationManager opMgr = MilerelServiceOperationFactory.GetServiceOpManagerInstance("ReverseReceipt");
+			IServiceOperationManager opMgr = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("ReverseReceipt");
 
 			_logger.Trace("Reading request content..");
 
@@ -288,7 +288,7 @@ namespace ZalviVia
 			LogServiceOperationRequest(requestContent);
 			_logger.Trace("Trying to deserialize the entity sent..");
 
-			Milerel.DataServices.EF.Model.Base.DataModel.ReverseReceiptInput inpObj = (Milerel.DataServices.EF.Model.Base.DataModel.ReverseReceiptInput)(requestContent.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.ReverseReceiptInput>((GetSourceFormatting(HttpContext.Current.Request.ContentType))));
+			Personify.DataServices.EF.Model.Base.DataModel.ReverseReceiptInput inpObj = (Personify.DataServices.EF.Model.Base.DataModel.ReverseReceiptInput)(requestContent.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.ReverseReceiptInput>((GetSourceFormatting(HttpContext.Current.Request.ContentType))));
 			_logger.Trace("Deserialization done..Getting StateMgr ready..");
 
 			IBocStateProvider stateMgr = BocStateFactory.GetNewInstance();
@@ -311,15 +311,15 @@ namespace ZalviVia
 
 			_loggerRequestResponseServiceOperations.DebugException(msg, ex); //log it as debug coz..it does not indicate the service operation is down!
 
-			throw new DataServiceException((int)HttpStatusCode.BadRequest, "MilerelError", ex.ShortMessage, "US-EN", ex);
+			throw new DataServiceException((int)HttpStatusCode.BadRequest, "PersonifyError", ex.ShortMessage, "US-EN", ex);
 		}
-		catch (Milerel.DataServices.Common.Exceptions.RuntimeException ex)
+		catch (Personify.DataServices.Common.Exceptions.RuntimeException ex)
 		{
 			var msg = string.Format("Runtime exception occured while executing ReverseReceipt service operation: {0}", ex.Message);
 
 			_loggerRequestResponseServiceOperations.ErrorException(msg, ex);
 
-			throw new DataServiceException((int)HttpStatusCode.BadRequest, "MilerelRuntimeError", msg, "US-EN", ex);
+			throw new DataServiceException((int)HttpStatusCode.BadRequest, "PersonifyRuntimeError", msg, "US-EN", ex);
 		}
 		catch (Exception ex)
 		{
@@ -327,12 +327,12 @@ namespace ZalviVia
 
 			_loggerRequestResponseServiceOperations.ErrorException(msg, ex);
 
-			throw Milerel.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(ex);
+			throw Personify.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(ex);
 		}
 		finally
 		{
-			//remove MilerelServiceOperationNameKey from the collection 
-			HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+			//remove PersonifyServiceOperationNameKey from the collection 
+			HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 		}
 	}
 
@@ -353,12 +353,12 @@ namespace ZalviVia
 			timer.Start();
 
 			//Store Service Operation Name for further Processing in this context ie., thread
-			HttpContext.Current.Items[MilerelServiceOperationNameKey] = "SaveCusSegmentControl";
+			HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "SaveCusSegmentControl";
 			_logger.Debug("{0}In 'SaveCusSegmentControl' Service Operation{0}=============================", Environment.NewLine);
 
 			Utils.CheckAPIFloorVersion(ModelAssemblyName, "SaveCusSegmentControl");
 
-			IServiceOperationManager opMgr = MilerelServiceOperationFactory.GetServiceOpManagerInstance("SaveCusSegmentControl");
+			IServiceOperationManager opMgr = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("SaveCusSegmentControl");
 
 			_logger.Trace("Reading request content..");
 
@@ -366,7 +366,7 @@ namespace ZalviVia
 			LogServiceOperationRequest(requestContent);
 			_logger.Trace("Trying to deserialize the entity sent..");
 
-			Milerel.DataServices.EF.Model.Base.DataModel.SaveCusSegmentControlInput inpObj = (Milerel.DataServices.EF.Model.Base.DataModel.SaveCusSegmentControlInput)(requestContent.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.SaveCusSegmentControlInput>((GetSourceFormatting(HttpContext.Current.Request.ContentType))));
+			Personify.DataServices.EF.Model.Base.DataModel.SaveCusSegmentControlInput inpObj = (Personify.DataServices.EF.Model.Base.DataModel.SaveCusSegmentControlInput)(requestContent.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.SaveCusSegmentControlInput>((GetSourceFormatting(HttpContext.Current.Request.ContentType))));
 			_logger.Trace("Deserialization done..Getting StateMgr ready..");
 
 			IBocStateProvider stateMgr = BocStateFactory.GetNewInstance();
@@ -389,15 +389,15 @@ namespace ZalviVia
 
 			_loggerRequestResponseServiceOperations.DebugException(msg, ex); //log it as debug coz..it does not indicate the service operation is down!
 
-			throw new DataServiceException((int)HttpStatusCode.BadRequest, "MilerelError", ex.ShortMessage, "US-EN", ex);
+			throw new DataServiceException((int)HttpStatusCode.BadRequest, "PersonifyError", ex.ShortMessage, "US-EN", ex);
 		}
-		catch (Milerel.DataServices.Common.Exceptions.RuntimeException ex)
+		catch (Personify.DataServices.Common.Exceptions.RuntimeException ex)
 		{
 			var msg = string.Format("Runtime exception occured while executing SaveCusSegmentControl service operation: {0}", ex.Message);
 
 			_loggerRequestResponseServiceOperations.ErrorException(msg, ex);
 
-			throw new DataServiceException((int)HttpStatusCode.BadRequest, "MilerelRuntimeError", msg, "US-EN", ex);
+			throw new DataServiceException((int)HttpStatusCode.BadRequest, "PersonifyRuntimeError", msg, "US-EN", ex);
 		}
 		catch (Exception ex)
 		{
@@ -405,12 +405,12 @@ namespace ZalviVia
 
 			_loggerRequestResponseServiceOperations.ErrorException(msg, ex);
 
-			throw Milerel.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(ex);
+			throw Personify.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(ex);
 		}
 		finally
 		{
-			//remove MilerelServiceOperationNameKey from the collection 
-			HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+			//remove PersonifyServiceOperationNameKey from the collection 
+			HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 		}
 	}
 
@@ -431,12 +431,12 @@ namespace ZalviVia
 			timer.Start();
 
 			//Store Service Operation Name for further Processing in this context ie., thread
-			HttpContext.Current.Items[MilerelServiceOperationNameKey] = "SaveCustomerSubAuditInfo";
+			HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "SaveCustomerSubAuditInfo";
 			_logger.Debug("{0}In 'SaveCustomerSubAuditInfo' Service Operation{0}=============================", Environment.NewLine);
 
 			Utils.CheckAPIFloorVersion(ModelAssemblyName, "SaveCustomerSubAuditInfo");
 
-			IServiceOperationManager opMgr = MilerelServiceOperationFactory.GetServiceOpManagerInstance("SaveCustomerSubAuditInfo");
+			IServiceOperationManager opMgr = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("SaveCustomerSubAuditInfo");
 
 			_logger.Trace("Reading request content..");
 
@@ -444,7 +444,7 @@ namespace ZalviVia
 			LogServiceOperationRequest(requestContent);
 			_logger.Trace("Trying to deserialize the entity sent..");
 
-			Milerel.DataServices.EF.Model.Base.DataModel.SaveCustomerSubAuditInfoInput inpObj = (Milerel.DataServices.EF.Model.Base.DataModel.SaveCustomerSubAuditInfoInput)(requestContent.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.SaveCustomerSubAuditInfoInput>((GetSourceFormatting(HttpContext.Current.Request.ContentType))));
+			Personify.DataServices.EF.Model.Base.DataModel.SaveCustomerSubAuditInfoInput inpObj = (Personify.DataServices.EF.Model.Base.DataModel.SaveCustomerSubAuditInfoInput)(requestContent.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.SaveCustomerSubAuditInfoInput>((GetSourceFormatting(HttpContext.Current.Request.ContentType))));
 			_logger.Trace("Deserialization done..Getting StateMgr ready..");
 
 			IBocStateProvider stateMgr = BocStateFactory.GetNewInstance();
@@ -467,15 +467,15 @@ namespace ZalviVia
 
 			_loggerRequestResponseServiceOperations.DebugException(msg, ex); //log it as debug coz..it does not indicate the service operation is down!
 
-			throw new DataServiceException((int)HttpStatusCode.BadRequest, "MilerelError", ex.ShortMessage, "US-EN", ex);
+			throw new DataServiceException((int)HttpStatusCode.BadRequest, "PersonifyError", ex.ShortMessage, "US-EN", ex);
 		}
-		catch (Milerel.DataServices.Common.Exceptions.RuntimeException ex)
+		catch (Personify.DataServices.Common.Exceptions.RuntimeException ex)
 		{
 			var msg = string.Format("Runtime exception occured while executing SaveCustomerSubAuditInfo service operation: {0}", ex.Message);
 
 			_loggerRequestResponseServiceOperations.ErrorException(msg, ex);
 
-			throw new DataServiceException((int)HttpStatusCode.BadRequest, "MilerelRuntimeError", msg, "US-EN", ex);
+			throw new DataServiceException((int)HttpStatusCode.BadRequest, "PersonifyRuntimeError", msg, "US-EN", ex);
 		}
 		catch (Exception ex)
 		{
@@ -483,12 +483,12 @@ namespace ZalviVia
 
 			_loggerRequestResponseServiceOperations.ErrorException(msg, ex);
 
-			throw Milerel.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(ex);
+			throw Personify.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(ex);
 		}
 		finally
 		{
-			//remove MilerelServiceOperationNameKey from the collection 
-			HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+			//remove PersonifyServiceOperationNameKey from the collection 
+			HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 		}
 	}
 
@@ -509,12 +509,12 @@ namespace ZalviVia
 			timer.Start();
 
 			//Store Service Operation Name for further Processing in this context ie., thread
-			HttpContext.Current.Items[MilerelServiceOperationNameKey] = "SaveGuestCustomer";
+			HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "SaveGuestCustomer";
 			_logger.Debug("{0}In 'SaveGuestCustomer' Service Operation{0}=============================", Environment.NewLine);
 
 			Utils.CheckAPIFloorVersion(ModelAssemblyName, "SaveGuestCustomer");
 
-			IServiceOperationManager opMgr = MilerelServiceOperationFactory.GetServiceOpManagerInstance("SaveGuestCustomer");
+			IServiceOperationManager opMgr = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("SaveGuestCustomer");
 
 			_logger.Trace("Reading request content..");
 
@@ -522,7 +522,7 @@ namespace ZalviVia
 			LogServiceOperationRequest(requestContent);
 			_logger.Trace("Trying to deserialize the entity sent..");
 
-			Milerel.DataServices.EF.Model.Base.DataModel.SaveCustomerInput inpObj = (Milerel.DataServices.EF.Model.Base.DataModel.SaveCustomerInput)(requestContent.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.SaveCustomerInput>((GetSourceFormatting(HttpContext.Current.Request.ContentType))));
+			Personify.DataServices.EF.Model.Base.DataModel.SaveCustomerInput inpObj = (Personify.DataServices.EF.Model.Base.DataModel.SaveCustomerInput)(requestContent.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.SaveCustomerInput>((GetSourceFormatting(HttpContext.Current.Request.ContentType))));
 			_logger.Trace("Deserialization done..Getting StateMgr ready..");
 
 			IBocStateProvider stateMgr = BocStateFactory.GetNewInstance();
@@ -545,15 +545,15 @@ namespace ZalviVia
 
 			_loggerRequestResponseServiceOperations.DebugException(msg, ex); //log it as debug coz..it does not indicate the service operation is down!
 
-			throw new DataServiceException((int)HttpStatusCode.BadRequest, "MilerelError", ex.ShortMessage, "US-EN", ex);
+			throw new DataServiceException((int)HttpStatusCode.BadRequest, "PersonifyError", ex.ShortMessage, "US-EN", ex);
 		}
-		catch (Milerel.DataServices.Common.Exceptions.RuntimeException ex)
+		catch (Personify.DataServices.Common.Exceptions.RuntimeException ex)
 		{
 			var msg = string.Format("Runtime exception occured while executing SaveGuestCustomer service operation: {0}", ex.Message);
 
 			_loggerRequestResponseServiceOperations.ErrorException(msg, ex);
 
-			throw new DataServiceException((int)HttpStatusCode.BadRequest, "MilerelRuntimeError", msg, "US-EN", ex);
+			throw new DataServiceException((int)HttpStatusCode.BadRequest, "PersonifyRuntimeError", msg, "US-EN", ex);
 		}
 		catch (Exception ex)
 		{
@@ -561,12 +561,12 @@ namespace ZalviVia
 
 			_loggerRequestResponseServiceOperations.ErrorException(msg, ex);
 
-			throw Milerel.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(ex);
+			throw Personify.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(ex);
 		}
 		finally
 		{
-			//remove MilerelServiceOperationNameKey from the collection 
-			HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+			//remove PersonifyServiceOperationNameKey from the collection 
+			HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 		}
 	}
 

@@ -13,9 +13,9 @@ using System.Data.Services;
 using System.ServiceModel;
 using System.ServiceModel.Activation;
 using System.ServiceModel.Web;
-using Milerel.DataServices.Common.Helpers;
-using Milerel.DataServices.EF.Model.Base.DataModel;
-using Milerel.Persistence;
+using Personify.DataServices.Common.Helpers;
+using Personify.DataServices.EF.Model.Base.DataModel;
+using Personify.Persistence;
 using System.Diagnostics;
 using System.Xml.Serialization;
 using System.Xml.XPath;
@@ -24,22 +24,20 @@ using System.ServiceModel.Channels;
 using System.Web;
 using System.Collections.Concurrent;
 using System.Security.Policy;
-using Milerel.DataServices.Common.Interfaces;
-using Milerel.DataServices.Common.Extensions;
-using Milerel.DataServices.Common.Factories;
-using Milerel.DataServices.Common.Exceptions;
-using Milerel.DataServices.Serialization;
-using Milerel.DataServices.EF.Model;
-using Milerel.DataServices.EF.Model.Base;
-using Milerel.DataServices.EF.Model.Base.EntityModel.Base.Entities;
-using Milerel.Logging;
-using Milerel.DataServices.Common.Helpers;
+using Personify.DataServices.Common.Interfaces;
+using Personify.DataServices.Common.Factories;
+using Personify.DataServices.Common.Exceptions;
+using Personify.DataServices.Serialization;
+using Personify.DataServices.EF.Model;
+using Personify.DataServices.EF.Model.Base;
+using Personify.Logging;
+using Personify.DataServices.Common.Helpers;
 
 
 
 namespace ZalviVia
 {
-    public partial class DranoTro : DataService<MilerelEntitiesBase>
+    public partial class DranoTro : DataService<PersonifyEntitiesBase>
     {
     /// <summary>
     ///This Service Operation will Update DonationTribute Card Information
@@ -62,7 +60,7 @@ namespace ZalviVia
             // The name is stored under the shared key before any other step, so it is present
             // while the rest of this request's work runs; the finally block removes it whether the
             // call returns or throws.
-            System.Web.HttpContext.Current.Items[MilerelServiceOperationNameKey] = "UpdateDonationTributeCardInfo";
+            System.Web.HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "UpdateDonationTributeCardInfo";
     
             // The same literal operation name is used for the items entry, the version check and
             // the factory lookup; renaming the operation means changing all three together with
@@ -78,7 +76,7 @@ namespace ZalviVia
                                        Utils.ServiceNameType.DranoTro);
 
             //Get the Service Operation Manager instance
-            var serviceOpManager = MilerelServiceOperationFactory.GetServiceOpManagerInstance("UpdateDonationTributeCardInfo");
+            var serviceOpManager = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("UpdateDonationTributeCardInfo");
             // If the version check or the factory lookup throws, control goes straight to the
             // catch clauses and the request body is never read or logged.
             _logger.Trace("Reading request content..");
@@ -127,20 +125,20 @@ namespace ZalviVia
                 const string messageTemplate = "Exception occured while executing UpdateDonationTributeCardInfo service operation: {0}";
                 string messageToLog = string.Format(messageTemplate, ex.ShortMessage);
                 _loggerRequestResponseServiceOperations.DebugException(messageToLog, ex);
-                // The client gets status 400 with error code MilerelError, and the business
+                // The client gets status 400 with error code PersonifyError, and the business
                 // exception is attached as the inner exception, so its stack stays available to
                 // whatever handles the DataServiceException.
-                throw new DataServiceException(400, "MilerelError", ex.ShortMessage, "US-EN", ex);
+                throw new DataServiceException(400, "PersonifyError", ex.ShortMessage, "US-EN", ex);
         }
         catch (RuntimeException rex)
         {
                 // Runtime failures are logged at error level and also answered with 400, but with
-                // code MilerelRuntimeError and a message that embeds the exception's Message
+                // code PersonifyRuntimeError and a message that embeds the exception's Message
                 // text.
                 const string status = "Runtime exception occured while executing UpdateDonationTributeCardInfo service operation: {0}";
                 var message = string.Format(status, rex.Message);
                 _loggerRequestResponseServiceOperations.ErrorException(message, rex);
-                throw new DataServiceException(400, "MilerelRuntimeError", message, "US-EN", rex);
+                throw new DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", rex);
         }
         catch (Exception e)
         {
@@ -159,7 +157,7 @@ namespace ZalviVia
         {
             // This runs after the return value or the thrown exception is fixed, on every path, so
             // the name key never outlives the call.
-            System.Web.HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+            System.Web.HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 		}
     }
     /// <summary>
@@ -182,7 +180,7 @@ namespace ZalviVia
             stopWatch.Start();
             // Items belongs to the current HTTP request, so concurrent calls to this operation
             // each hold their own name under the same key.
-            System.Web.HttpContext.Current.Items[MilerelServiceOperationNameKey] = "UpdateIndividual";
+            System.Web.HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "UpdateIndividual";
     
             _logger.Debug("{0}In 'UpdateIndividual' Service Operation{0}=============================",
                           Environment.NewLine);
@@ -195,7 +193,7 @@ namespace ZalviVia
                                        Utils.ServiceNameType.DranoTro);
 
             //Get the Service Operation Manager instance
-            var serviceOpManager = MilerelServiceOperationFactory.GetServiceOpManagerInstance("UpdateIndividual");
+            var serviceOpManager = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("UpdateIndividual");
             // Reading the message content happens after the factory lookup, so the request is
             // logged only once a handler has been obtained.
             _logger.Trace("Reading request content..");
@@ -238,7 +236,7 @@ namespace ZalviVia
                 // ShortMessage is used both in the log line and in the client message, so business
                 // errors carry the same text on both sides.
                 _loggerRequestResponseServiceOperations.DebugException(messageToLog, ex);
-                throw new DataServiceException(400, "MilerelError", ex.ShortMessage, "US-EN", ex);
+                throw new DataServiceException(400, "PersonifyError", ex.ShortMessage, "US-EN", ex);
         }
         catch (RuntimeException rex)
         {
@@ -247,7 +245,7 @@ namespace ZalviVia
                 _loggerRequestResponseServiceOperations.ErrorException(message, rex);
                 // Unlike the business case, the client message here is the full formatted status
                 // sentence, operation name included, and not just the exception's own text.
-                throw new DataServiceException(400, "MilerelRuntimeError", message, "US-EN", rex);
+                throw new DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", rex);
         }
         catch (Exception e)
         {
@@ -255,12 +253,12 @@ namespace ZalviVia
 			var message = string.Format(status, e.Message);
 			_loggerRequestResponseServiceOperations.ErrorException(message, e);
 			// The exception built by ExceptionManager is thrown directly, so this path adds no
-			// MilerelError or MilerelRuntimeError code of its own.
+			// PersonifyError or PersonifyRuntimeError code of its own.
 			throw ExceptionManager.CreateDataServiceException(e);
         }
         finally
         {
-            System.Web.HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+            System.Web.HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 		}
     }
     /// <summary>
@@ -281,7 +279,7 @@ namespace ZalviVia
             stopWatch.Start();
             // The operation name set here must match the one removed in finally; both use the same
             // key constant, so the entry is cleared even when the version check throws.
-            System.Web.HttpContext.Current.Items[MilerelServiceOperationNameKey] = "UpdateNameDemographic";
+            System.Web.HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "UpdateNameDemographic";
     
             _logger.Debug("{0}In 'UpdateNameDemographic' Service Operation{0}=============================",
                           Environment.NewLine);
@@ -294,7 +292,7 @@ namespace ZalviVia
                                        Utils.ServiceNameType.DranoTro);
 
             //Get the Service Operation Manager instance
-            var serviceOpManager = MilerelServiceOperationFactory.GetServiceOpManagerInstance("UpdateNameDemographic");
+            var serviceOpManager = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("UpdateNameDemographic");
             // The request is read from the current operation context's message, so this method
             // must run inside a live service request and not be called directly.
             _logger.Trace("Reading request content..");
@@ -337,7 +335,7 @@ namespace ZalviVia
                 // Business failures always map to 400 here, whatever the handler reports, so
                 // callers tell business errors from runtime errors by the error code, not the
                 // status.
-                throw new DataServiceException(400, "MilerelError", ex.ShortMessage, "US-EN", ex);
+                throw new DataServiceException(400, "PersonifyError", ex.ShortMessage, "US-EN", ex);
         }
         catch (RuntimeException rex)
         {
@@ -346,7 +344,7 @@ namespace ZalviVia
                 _loggerRequestResponseServiceOperations.ErrorException(message, rex);
                 // Each catch clause rethrows, so none of them returns a value and no partial
                 // result reaches the caller.
-                throw new DataServiceException(400, "MilerelRuntimeError", message, "US-EN", rex);
+                throw new DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", rex);
         }
         catch (Exception e)
         {
@@ -359,7 +357,7 @@ namespace ZalviVia
         {
             // Clearing the key in finally keeps it from staying in the request's items once this
             // call has ended.
-            System.Web.HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+            System.Web.HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 		}
     }
     /// <summary>
@@ -382,7 +380,7 @@ namespace ZalviVia
             stopWatch.Start();
             // The key is set inside the try, so the finally block always has a matching entry to
             // remove.
-            System.Web.HttpContext.Current.Items[MilerelServiceOperationNameKey] = "UpdateOrder";
+            System.Web.HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "UpdateOrder";
     
             _logger.Debug("{0}In 'UpdateOrder' Service Operation{0}=============================",
                           Environment.NewLine);
@@ -395,7 +393,7 @@ namespace ZalviVia
                                        Utils.ServiceNameType.DranoTro);
 
             //Get the Service Operation Manager instance
-            var serviceOpManager = MilerelServiceOperationFactory.GetServiceOpManagerInstance("UpdateOrder");
+            var serviceOpManager = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("UpdateOrder");
             // The order handler is looked up by the literal UpdateOrder; a different string here
             // would select another handler while the entry and the log lines still named
             // UpdateOrder.
@@ -440,7 +438,7 @@ namespace ZalviVia
                 _loggerRequestResponseServiceOperations.DebugException(messageToLog, ex);
                 // The client sees only the business exception's short message, with the original
                 // exception attached as the inner exception.
-                throw new DataServiceException(400, "MilerelError", ex.ShortMessage, "US-EN", ex);
+                throw new DataServiceException(400, "PersonifyError", ex.ShortMessage, "US-EN", ex);
         }
         catch (RuntimeException rex)
         {
@@ -449,7 +447,7 @@ namespace ZalviVia
                 _loggerRequestResponseServiceOperations.ErrorException(message, rex);
                 // The runtime case logs at error level, unlike the debug-level business case, so
                 // runtime failures show up in error logs while business rejections do not.
-                throw new DataServiceException(400, "MilerelRuntimeError", message, "US-EN", rex);
+                throw new DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", rex);
         }
         catch (Exception e)
         {
@@ -464,7 +462,7 @@ namespace ZalviVia
         {
             // The removal runs after the catch clauses have thrown, so the key is cleared even on
             // every error path.
-            System.Web.HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+            System.Web.HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 		}
     }
     /// <summary>
@@ -487,7 +485,7 @@ namespace ZalviVia
             stopWatch.Start();
             // Setting the name first means it is already present when the version check and the
             // logging below run.
-            System.Web.HttpContext.Current.Items[MilerelServiceOperationNameKey] = "UpdateRenewalOrder";
+            System.Web.HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "UpdateRenewalOrder";
     
             _logger.Debug("{0}In 'UpdateRenewalOrder' Service Operation{0}=============================",
                           Environment.NewLine);
@@ -500,7 +498,7 @@ namespace ZalviVia
                                        Utils.ServiceNameType.DranoTro);
 
             //Get the Service Operation Manager instance
-            var serviceOpManager = MilerelServiceOperationFactory.GetServiceOpManagerInstance("UpdateRenewalOrder");
+            var serviceOpManager = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("UpdateRenewalOrder");
             // The version check and the handler lookup are done at this point, so the body is read
             // only for calls that passed both.
             _logger.Trace("Reading request content..");
@@ -543,18 +541,18 @@ namespace ZalviVia
                 const string messageTemplate = "Exception occured while executing UpdateRenewalOrder service operation: {0}";
                 string messageToLog = string.Format(messageTemplate, ex.ShortMessage);
                 _loggerRequestResponseServiceOperations.DebugException(messageToLog, ex);
-                // Business errors become a 400 MilerelError, with the short message as the only
+                // Business errors become a 400 PersonifyError, with the short message as the only
                 // client-visible text.
-                throw new DataServiceException(400, "MilerelError", ex.ShortMessage, "US-EN", ex);
+                throw new DataServiceException(400, "PersonifyError", ex.ShortMessage, "US-EN", ex);
         }
         catch (RuntimeException rex)
         {
                 const string status = "Runtime exception occured while executing UpdateRenewalOrder service operation: {0}";
                 var message = string.Format(status, rex.Message);
                 _loggerRequestResponseServiceOperations.ErrorException(message, rex);
-                // Runtime errors become a 400 MilerelRuntimeError whose message includes the
+                // Runtime errors become a 400 PersonifyRuntimeError whose message includes the
                 // operation name and the exception message.
-                throw new DataServiceException(400, "MilerelRuntimeError", message, "US-EN", rex);
+                throw new DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", rex);
         }
         catch (Exception e)
         {
@@ -568,7 +566,7 @@ namespace ZalviVia
         finally
         {
             // This always removes the operation-name entry, whichever way the call ends.
-            System.Web.HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+            System.Web.HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 		}
     }
     /// <summary>
@@ -590,7 +588,7 @@ namespace ZalviVia
             stopWatch.Start();
             // The name stored here is the same literal used for the version check and the handler
             // lookup below.
-            System.Web.HttpContext.Current.Items[MilerelServiceOperationNameKey] = "UpdateShoppingCartOrder";
+            System.Web.HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "UpdateShoppingCartOrder";
     
             _logger.Debug("{0}In 'UpdateShoppingCartOrder' Service Operation{0}=============================",
                           Environment.NewLine);
@@ -603,7 +601,7 @@ namespace ZalviVia
                                        Utils.ServiceNameType.DranoTro);
 
             //Get the Service Operation Manager instance
-            var serviceOpManager = MilerelServiceOperationFactory.GetServiceOpManagerInstance("UpdateShoppingCartOrder");
+            var serviceOpManager = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("UpdateShoppingCartOrder");
             // Logging the request happens before deserialization, so even a body that cannot be
             // parsed is logged.
             _logger.Trace("Reading request content..");
@@ -644,18 +642,18 @@ namespace ZalviVia
                 const string messageTemplate = "Exception occured while executing UpdateShoppingCartOrder service operation: {0}";
                 string messageToLog = string.Format(messageTemplate, ex.ShortMessage);
                 _loggerRequestResponseServiceOperations.DebugException(messageToLog, ex);
-                // A business rejection of the cart becomes a 400 MilerelError that carries only
+                // A business rejection of the cart becomes a 400 PersonifyError that carries only
                 // ShortMessage.
-                throw new DataServiceException(400, "MilerelError", ex.ShortMessage, "US-EN", ex);
+                throw new DataServiceException(400, "PersonifyError", ex.ShortMessage, "US-EN", ex);
         }
         catch (RuntimeException rex)
         {
                 const string status = "Runtime exception occured while executing UpdateShoppingCartOrder service operation: {0}";
                 var message = string.Format(status, rex.Message);
                 _loggerRequestResponseServiceOperations.ErrorException(message, rex);
-                // A RuntimeException is answered with a 400 MilerelRuntimeError whose message
+                // A RuntimeException is answered with a 400 PersonifyRuntimeError whose message
                 // embeds the exception text.
-                throw new DataServiceException(400, "MilerelRuntimeError", message, "US-EN", rex);
+                throw new DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", rex);
         }
         catch (Exception e)
         {
@@ -670,7 +668,7 @@ namespace ZalviVia
         {
             // The entry is removed on every path so that it does not remain in the request's
             // items.
-            System.Web.HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+            System.Web.HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 		}
     }
     /// <summary>
@@ -693,7 +691,7 @@ namespace ZalviVia
             stopWatch.Start();
             // The operation name stays in the request's items only from this line until the
             // finally block runs.
-            System.Web.HttpContext.Current.Items[MilerelServiceOperationNameKey] = "UpdateSSOEmail";
+            System.Web.HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "UpdateSSOEmail";
     
             _logger.Debug("{0}In 'UpdateSSOEmail' Service Operation{0}=============================",
                           Environment.NewLine);
@@ -706,7 +704,7 @@ namespace ZalviVia
                                        Utils.ServiceNameType.DranoTro);
 
             //Get the Service Operation Manager instance
-            var serviceOpManager = MilerelServiceOperationFactory.GetServiceOpManagerInstance("UpdateSSOEmail");
+            var serviceOpManager = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("UpdateSSOEmail");
             // Reaching this point means the version check and the handler lookup both completed
             // without throwing.
             _logger.Trace("Reading request content..");
@@ -747,9 +745,9 @@ namespace ZalviVia
                 const string messageTemplate = "Exception occured while executing UpdateSSOEmail service operation: {0}";
                 string messageToLog = string.Format(messageTemplate, ex.ShortMessage);
                 _loggerRequestResponseServiceOperations.DebugException(messageToLog, ex);
-                // The client receives a 400 MilerelError carrying ShortMessage, while the full
+                // The client receives a 400 PersonifyError carrying ShortMessage, while the full
                 // exception is kept as the inner exception.
-                throw new DataServiceException(400, "MilerelError", ex.ShortMessage, "US-EN", ex);
+                throw new DataServiceException(400, "PersonifyError", ex.ShortMessage, "US-EN", ex);
         }
         catch (RuntimeException rex)
         {
@@ -758,21 +756,21 @@ namespace ZalviVia
                 _loggerRequestResponseServiceOperations.ErrorException(message, rex);
                 // The runtime message includes the operation name, so the client can tell which
                 // operation failed.
-                throw new DataServiceException(400, "MilerelRuntimeError", message, "US-EN", rex);
+                throw new DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", rex);
         }
         catch (Exception e)
         {
 			const string status = "Runtime exception occured while executing UpdateSSOEmail service operation: {0}";
 			var message = string.Format(status, e.Message);
 			_loggerRequestResponseServiceOperations.ErrorException(message, e);
-			// The exception built by ExceptionManager is thrown after logging, so no Milerel
+			// The exception built by ExceptionManager is thrown after logging, so no Personify
 			// error code is set here.
 			throw ExceptionManager.CreateDataServiceException(e);
         }
         finally
         {
             // The finally block clears the name entry whether the email update returned or threw.
-            System.Web.HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+            System.Web.HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 		}
     }
     }

@@ -17,7 +17,6 @@ using System.Web;
 using Personify.DataServices.Common.Exceptions;
 using Personify.DataServices.Common.Factories;
 using Personify.DataServices.Common.Helpers;
-using Personify.DataServices.Common.Providers;
 using Personify.DataServices.EF.Model.Base.DataModel;
 using Personify.DataServices.Serialization;
 using Personify.Logging;

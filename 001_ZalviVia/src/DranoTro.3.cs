@@ -1,7 +1,7 @@
 /*
  * Exposes seven POST service operations that all run the same pipeline. Each one tags the current
  * ASP.NET request with its operation name, runs the API floor-version check, gets an operation
- * manager from MilerelServiceOperationFactory by that name, and reads and logs the raw request
+ * manager from PersonifyServiceOperationFactory by that name, and reads and logs the raw request
  * body. It then deserializes the body into a typed input, runs DoProcess against a new state
  * manager, serializes the result, saves state and returns the text together with the elapsed
  * seconds. Failures become DataServiceException in three tiers: business, runtime and anything
@@ -13,16 +13,16 @@ using System.Data.Services;
 using System.Diagnostics;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using Milerel.DataServices.Common.Factories;
-using Milerel.DataServices.Common.Helpers;
-using Milerel.DataServices.EF.Model.Base.DataModel;
-using Milerel.DataServices.Serialization;
-using Milerel.Logging;
-using Utils = Milerel.DataServices.Common.Helpers.Utils;
+using Personify.DataServices.Common.Factories;
+using Personify.DataServices.Common.Helpers;
+using Personify.DataServices.EF.Model.Base.DataModel;
+using Personify.DataServices.Serialization;
+using Personify.Logging;
+using Utils = Personify.DataServices.Common.Helpers.Utils;
 
 namespace ZalviVia
 {
-   public partial class DranoTro : DataService<MilerelEntitiesBase>
+   public partial class DranoTro : DataService<PersonifyEntitiesBase>
    {
       #region DATA_MEMBERS
       /// <summary>
@@ -47,7 +47,7 @@ namespace ZalviVia
                  // Stores the operation name in the per-request HttpContext.Items bag, where other
                  // code handling the same request can read it. The finally block removes it again,
                  // whether or not an exception was thrown.
-                 System.Web.HttpContext.Current.Items[MilerelServiceOperationNameKey] = "GetDonationsListing";
+                 System.Web.HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "GetDonationsListing";
 
                  _logger.Debug("{0}In 'GetDonationsListing' Service Operation{0}=============================", Environment.NewLine);
 
@@ -56,7 +56,7 @@ namespace ZalviVia
                  Utils.CheckAPIFloorVersion(ModelAssemblyName, "GetDonationsListing",Utils.ServiceNameType.Select);
                  // The factory key is the same literal string used for the route and the Items
                  // entry. All three must match for the intended manager to be returned.
-                 var oOpMgr = MilerelServiceOperationFactory.GetServiceOpManagerInstance("GetDonationsListing");
+                 var oOpMgr = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("GetDonationsListing");
 
                  _logger.Trace("Reading request content..");
                  // Reads the whole request message as text from the WCF operation context. This
@@ -77,7 +77,7 @@ namespace ZalviVia
                  _logger.Trace("Deserialization done..Getting StateMgr ready..");
                  // A new state manager is created for each call; it is handed to DoProcess and
                  // saved afterwards, and no other operation uses this instance.
-                 var oStateMgr = Milerel.Persistence.BocStateFactory.GetNewInstance();
+                 var oStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 
                  _logger.Trace("StateMgr is ready..Trying to execute GetDonationsListing.DoProcess()..and serialize the response");
                  // DoProcess and Serialize run in one expression. If either throws, result stays
@@ -95,7 +95,7 @@ namespace ZalviVia
                  // 1000 would give 1.
                  return ReturnResponseForServiceOperations(result, stopwatch.ElapsedMilliseconds/1000.0);
               }
-         catch (Milerel.DataServices.Common.Exceptions.BusinessException exception)
+         catch (Personify.DataServices.Common.Exceptions.BusinessException exception)
               {
                  // Business exceptions are caught first, before the broader handlers. The client
                  // is told only ShortMessage, which is also what the log message is built from.
@@ -103,20 +103,20 @@ namespace ZalviVia
                  // Business failures are logged at debug level, while the two handlers below log
                  // at error level.
                  _loggerRequestResponseServiceOperations.DebugException(message, exception);
-                 // Always HTTP 400 with error code MilerelError, keeping the original exception
+                 // Always HTTP 400 with error code PersonifyError, keeping the original exception
                  // as the inner exception. An exception thrown from a catch block is not handled
                  // by the sibling catch blocks, so this one goes straight to the caller.
-                 throw new DataServiceException(400, "MilerelError", exception.ShortMessage, "US-EN", exception);
+                 throw new DataServiceException(400, "PersonifyError", exception.ShortMessage, "US-EN", exception);
               }
-         catch (Milerel.DataServices.Common.Exceptions.RuntimeException exception)
+         catch (Personify.DataServices.Common.Exceptions.RuntimeException exception)
               {
                  // For runtime exceptions the full formatted text, including the operation name
                  // and the exception's Message, becomes the client-facing message.
                  string message = string.Format("Runtime exception occured while executing GetDonationsListing service operation: {0}", exception.Message);
                  _loggerRequestResponseServiceOperations.ErrorException(message, exception);
-                 // Also HTTP 400, but the error code MilerelRuntimeError lets clients tell it
+                 // Also HTTP 400, but the error code PersonifyRuntimeError lets clients tell it
                  // apart from a business failure.
-                 throw new DataServiceException(400, "MilerelRuntimeError", message, "US-EN", exception);
+                 throw new DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", exception);
               }
          catch (Exception exception)
               {
@@ -126,13 +126,13 @@ namespace ZalviVia
                  _loggerRequestResponseServiceOperations.ErrorException(message, exception);
                  // Unlike the two handlers above, the status code and message here are left to
                  // ExceptionManager.CreateDataServiceException.
-                 throw Milerel.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(exception);
+                 throw Personify.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(exception);
               }
          finally  {
                  // Runs on success and after every thrown exception, so the Items entry never
                  // outlives the call. Removing a key that is absent from the dictionary does
                  // nothing.
-                 System.Web.HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey );
+                 System.Web.HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey );
               }
       }
 
@@ -152,14 +152,14 @@ namespace ZalviVia
                  stopwatch.Start();
                  // Uses the indexer rather than Add, so an entry left under the same key by
                  // earlier code on this request is overwritten instead of raising an exception.
-                 System.Web.HttpContext.Current.Items[MilerelServiceOperationNameKey] = "GetFeaturedCategory";
+                 System.Web.HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "GetFeaturedCategory";
 
                  _logger.Debug("{0}In 'GetFeaturedCategory' Service Operation{0}=============================", Environment.NewLine);
 
                  // Passes ServiceNameType.Select, the same value every operation here uses,
                  // together with its own operation name.
                  Utils.CheckAPIFloorVersion(ModelAssemblyName, "GetFeaturedCategory",Utils.ServiceNameType.Select);
-                 var oOpMgr = MilerelServiceOperationFactory.GetServiceOpManagerInstance("GetFeaturedCategory");
+                 var oOpMgr = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("GetFeaturedCategory");
 
                  _logger.Trace("Reading request content..");
                  var data = OperationContext.Current.RequestContext.RequestMessage.ToReadableString();
@@ -172,7 +172,7 @@ namespace ZalviVia
                  GetFeaturedCategoryInput  oGetFeaturedCategoryoInput = data.ToBusinessEntity<GetFeaturedCategoryInput>(GetSourceFormatting(System.Web.HttpContext.Current.Request.ContentType));
 
                  _logger.Trace("Deserialization done..Getting StateMgr ready..");
-                 var oStateMgr = Milerel.Persistence.BocStateFactory.GetNewInstance();
+                 var oStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 
                  _logger.Trace("StateMgr is ready..Trying to execute GetFeaturedCategory.DoProcess()..and serialize the response");
                  // The serialized output is the string that ReturnResponseForServiceOperations
@@ -187,19 +187,19 @@ namespace ZalviVia
                  _logger.Trace("Saved to session..returning the xml/json back to consumer");
                  return ReturnResponseForServiceOperations(result, stopwatch.ElapsedMilliseconds/1000.0);
               }
-         catch (Milerel.DataServices.Common.Exceptions.BusinessException exception)
+         catch (Personify.DataServices.Common.Exceptions.BusinessException exception)
               {
                  string message = string.Format("Exception occured while executing GetFeaturedCategory service operation: {0}", exception.ShortMessage);
                  _loggerRequestResponseServiceOperations.DebugException(message, exception);
                  // The status 400 and the culture tag US-EN are fixed values shared by all the
                  // operations.
-                 throw new DataServiceException(400, "MilerelError", exception.ShortMessage, "US-EN", exception);
+                 throw new DataServiceException(400, "PersonifyError", exception.ShortMessage, "US-EN", exception);
               }
-         catch (Milerel.DataServices.Common.Exceptions.RuntimeException exception)
+         catch (Personify.DataServices.Common.Exceptions.RuntimeException exception)
               {
                  string message = string.Format("Runtime exception occured while executing GetFeaturedCategory service operation: {0}", exception.Message);
                  _loggerRequestResponseServiceOperations.ErrorException(message, exception);
-                 throw new DataServiceException(400, "MilerelRuntimeError", message, "US-EN", exception);
+                 throw new DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", exception);
               }
          catch (Exception exception)
               {
@@ -207,10 +207,10 @@ namespace ZalviVia
                  _loggerRequestResponseServiceOperations.ErrorException(message, exception);
                  // Whatever DataServiceException the manager builds is thrown as is; the finally
                  // block still runs afterwards.
-                 throw Milerel.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(exception);
+                 throw Personify.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(exception);
               }
          finally  {
-                 System.Web.HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey );
+                 System.Web.HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey );
               }
       }
 
@@ -228,14 +228,14 @@ namespace ZalviVia
          try  {
                  Stopwatch stopwatch = new Stopwatch();
                  stopwatch.Start();
-                 System.Web.HttpContext.Current.Items[MilerelServiceOperationNameKey] = "GetDonationOrderSummary";
+                 System.Web.HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "GetDonationOrderSummary";
 
                  _logger.Debug("{0}In 'GetDonationOrderSummary' Service Operation{0}=============================", Environment.NewLine);
 
                  // The check runs with this operation's own name, so its outcome can differ from
                  // one operation to another.
                  Utils.CheckAPIFloorVersion(ModelAssemblyName, "GetDonationOrderSummary",Utils.ServiceNameType.Select);
-                 var oOpMgr = MilerelServiceOperationFactory.GetServiceOpManagerInstance("GetDonationOrderSummary");
+                 var oOpMgr = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("GetDonationOrderSummary");
 
                  _logger.Trace("Reading request content..");
                  var data = OperationContext.Current.RequestContext.RequestMessage.ToReadableString();
@@ -248,7 +248,7 @@ namespace ZalviVia
                  OrderAndLineNumbers  oOrderAndLineNumberoInput = data.ToBusinessEntity<OrderAndLineNumbers>(GetSourceFormatting(System.Web.HttpContext.Current.Request.ContentType));
 
                  _logger.Trace("Deserialization done..Getting StateMgr ready..");
-                 var oStateMgr = Milerel.Persistence.BocStateFactory.GetNewInstance();
+                 var oStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 
                  _logger.Trace("StateMgr is ready..Trying to execute GetDonationOrderSummary.DoProcess()..and serialize the response");
                  // The manager fetched for GetDonationOrderSummary processes the deserialized
@@ -261,30 +261,30 @@ namespace ZalviVia
                  _logger.Trace("Saved to session..returning the xml/json back to consumer");
                  return ReturnResponseForServiceOperations(result, stopwatch.ElapsedMilliseconds/1000.0);
               }
-         catch (Milerel.DataServices.Common.Exceptions.BusinessException exception)
+         catch (Personify.DataServices.Common.Exceptions.BusinessException exception)
               {
                  string message = string.Format("Exception occured while executing GetDonationOrderSummary service operation: {0}", exception.ShortMessage);
                  _loggerRequestResponseServiceOperations.DebugException(message, exception);
                  // The business-error mapping matches the other operations; only the log text
                  // names this operation.
-                 throw new DataServiceException(400, "MilerelError", exception.ShortMessage, "US-EN", exception);
+                 throw new DataServiceException(400, "PersonifyError", exception.ShortMessage, "US-EN", exception);
               }
-         catch (Milerel.DataServices.Common.Exceptions.RuntimeException exception)
+         catch (Personify.DataServices.Common.Exceptions.RuntimeException exception)
               {
                  string message = string.Format("Runtime exception occured while executing GetDonationOrderSummary service operation: {0}", exception.Message);
                  _loggerRequestResponseServiceOperations.ErrorException(message, exception);
-                 // A runtime failure here yields the same MilerelRuntimeError code as in every
+                 // A runtime failure here yields the same PersonifyRuntimeError code as in every
                  // other operation.
-                 throw new DataServiceException(400, "MilerelRuntimeError", message, "US-EN", exception);
+                 throw new DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", exception);
               }
          catch (Exception exception)
               {
                  string message = string.Format("Runtime exception occured while executing GetDonationOrderSummary service operation: {0}", exception.Message);
                  _loggerRequestResponseServiceOperations.ErrorException(message, exception);
-                 throw Milerel.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(exception);
+                 throw Personify.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(exception);
               }
          finally  {
-                 System.Web.HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey );
+                 System.Web.HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey );
               }
       }
 
@@ -302,12 +302,12 @@ namespace ZalviVia
          try  {
                  Stopwatch stopwatch = new Stopwatch();
                  stopwatch.Start();
-                 System.Web.HttpContext.Current.Items[MilerelServiceOperationNameKey] = "GetDataImportMetadata";
+                 System.Web.HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "GetDataImportMetadata";
 
                  _logger.Debug("{0}In 'GetDataImportMetadata' Service Operation{0}=============================", Environment.NewLine);
 
                  Utils.CheckAPIFloorVersion(ModelAssemblyName, "GetDataImportMetadata",Utils.ServiceNameType.Select);
-                 var oOpMgr = MilerelServiceOperationFactory.GetServiceOpManagerInstance("GetDataImportMetadata");
+                 var oOpMgr = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("GetDataImportMetadata");
 
                  _logger.Trace("Reading request content..");
                  var data = OperationContext.Current.RequestContext.RequestMessage.ToReadableString();
@@ -319,7 +319,7 @@ namespace ZalviVia
                  GeneralBlankInput  oGeneralBlankInputoInput = data.ToBusinessEntity<GeneralBlankInput>(GetSourceFormatting(System.Web.HttpContext.Current.Request.ContentType));
 
                  _logger.Trace("Deserialization done..Getting StateMgr ready..");
-                 var oStateMgr = Milerel.Persistence.BocStateFactory.GetNewInstance();
+                 var oStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 
                  _logger.Trace("StateMgr is ready..Trying to execute GetDataImportMetadata.DoProcess()..and serialize the response");
                  // DoProcess receives the GeneralBlankInput object along with the per-call state
@@ -334,26 +334,26 @@ namespace ZalviVia
                  // started, in seconds.
                  return ReturnResponseForServiceOperations(result, stopwatch.ElapsedMilliseconds/1000.0);
               }
-         catch (Milerel.DataServices.Common.Exceptions.BusinessException exception)
+         catch (Personify.DataServices.Common.Exceptions.BusinessException exception)
               {
                  string message = string.Format("Exception occured while executing GetDataImportMetadata service operation: {0}", exception.ShortMessage);
                  _loggerRequestResponseServiceOperations.DebugException(message, exception);
-                 throw new DataServiceException(400, "MilerelError", exception.ShortMessage, "US-EN", exception);
+                 throw new DataServiceException(400, "PersonifyError", exception.ShortMessage, "US-EN", exception);
               }
-         catch (Milerel.DataServices.Common.Exceptions.RuntimeException exception)
+         catch (Personify.DataServices.Common.Exceptions.RuntimeException exception)
               {
                  string message = string.Format("Runtime exception occured while executing GetDataImportMetadata service operation: {0}", exception.Message);
                  _loggerRequestResponseServiceOperations.ErrorException(message, exception);
-                 throw new DataServiceException(400, "MilerelRuntimeError", message, "US-EN", exception);
+                 throw new DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", exception);
               }
          catch (Exception exception)
               {
                  string message = string.Format("Runtime exception occured while executing GetDataImportMetadata service operation: {0}", exception.Message);
                  _loggerRequestResponseServiceOperations.ErrorException(message, exception);
-                 throw Milerel.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(exception);
+                 throw Personify.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(exception);
               }
          finally  {
-                 System.Web.HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey );
+                 System.Web.HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey );
               }
       }
 
@@ -371,12 +371,12 @@ namespace ZalviVia
          try  {
                  Stopwatch stopwatch = new Stopwatch();
                  stopwatch.Start();
-                 System.Web.HttpContext.Current.Items[MilerelServiceOperationNameKey] = "GetDcdFileInfo";
+                 System.Web.HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "GetDcdFileInfo";
 
                  _logger.Debug("{0}In 'GetDcdFileInfo' Service Operation{0}=============================", Environment.NewLine);
 
                  Utils.CheckAPIFloorVersion(ModelAssemblyName, "GetDcdFileInfo",Utils.ServiceNameType.Select);
-                 var oOpMgr = MilerelServiceOperationFactory.GetServiceOpManagerInstance("GetDcdFileInfo");
+                 var oOpMgr = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("GetDcdFileInfo");
 
                  _logger.Trace("Reading request content..");
                  var data = OperationContext.Current.RequestContext.RequestMessage.ToReadableString();
@@ -389,7 +389,7 @@ namespace ZalviVia
                  GetDcdFileInfoInput  oGetDcdFileInfooInput = data.ToBusinessEntity<GetDcdFileInfoInput>(GetSourceFormatting(System.Web.HttpContext.Current.Request.ContentType));
 
                  _logger.Trace("Deserialization done..Getting StateMgr ready..");
-                 var oStateMgr = Milerel.Persistence.BocStateFactory.GetNewInstance();
+                 var oStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 
                  _logger.Trace("StateMgr is ready..Trying to execute GetDcdFileInfo.DoProcess()..and serialize the response");
                  // The result is serialized in whatever format GetOutputFormat selects for this
@@ -402,26 +402,26 @@ namespace ZalviVia
                  _logger.Trace("Saved to session..returning the xml/json back to consumer");
                  return ReturnResponseForServiceOperations(result, stopwatch.ElapsedMilliseconds/1000.0);
               }
-         catch (Milerel.DataServices.Common.Exceptions.BusinessException exception)
+         catch (Personify.DataServices.Common.Exceptions.BusinessException exception)
               {
                  string message = string.Format("Exception occured while executing GetDcdFileInfo service operation: {0}", exception.ShortMessage);
                  _loggerRequestResponseServiceOperations.DebugException(message, exception);
-                 throw new DataServiceException(400, "MilerelError", exception.ShortMessage, "US-EN", exception);
+                 throw new DataServiceException(400, "PersonifyError", exception.ShortMessage, "US-EN", exception);
               }
-         catch (Milerel.DataServices.Common.Exceptions.RuntimeException exception)
+         catch (Personify.DataServices.Common.Exceptions.RuntimeException exception)
               {
                  string message = string.Format("Runtime exception occured while executing GetDcdFileInfo service operation: {0}", exception.Message);
                  _loggerRequestResponseServiceOperations.ErrorException(message, exception);
-                 throw new DataServiceException(400, "MilerelRuntimeError", message, "US-EN", exception);
+                 throw new DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", exception);
               }
          catch (Exception exception)
               {
                  string message = string.Format("Runtime exception occured while executing GetDcdFileInfo service operation: {0}", exception.Message);
                  _loggerRequestResponseServiceOperations.ErrorException(message, exception);
-                 throw Milerel.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(exception);
+                 throw Personify.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(exception);
               }
          finally  {
-                 System.Web.HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey );
+                 System.Web.HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey );
               }
       }
 
@@ -439,12 +439,12 @@ namespace ZalviVia
          try  {
                  Stopwatch stopwatch = new Stopwatch();
                  stopwatch.Start();
-                 System.Web.HttpContext.Current.Items[MilerelServiceOperationNameKey] = "GetDcdFileInfoList";
+                 System.Web.HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "GetDcdFileInfoList";
 
                  _logger.Debug("{0}In 'GetDcdFileInfoList' Service Operation{0}=============================", Environment.NewLine);
 
                  Utils.CheckAPIFloorVersion(ModelAssemblyName, "GetDcdFileInfoList",Utils.ServiceNameType.Select);
-                 var oOpMgr = MilerelServiceOperationFactory.GetServiceOpManagerInstance("GetDcdFileInfoList");
+                 var oOpMgr = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("GetDcdFileInfoList");
 
                  _logger.Trace("Reading request content..");
                  var data = OperationContext.Current.RequestContext.RequestMessage.ToReadableString();
@@ -456,7 +456,7 @@ namespace ZalviVia
                  GetDcdFileInfoListInput  oGetDcdFileInfoListoInput = data.ToBusinessEntity<GetDcdFileInfoListInput>(GetSourceFormatting(System.Web.HttpContext.Current.Request.ContentType));
 
                  _logger.Trace("Deserialization done..Getting StateMgr ready..");
-                 var oStateMgr = Milerel.Persistence.BocStateFactory.GetNewInstance();
+                 var oStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 
                  _logger.Trace("StateMgr is ready..Trying to execute GetDcdFileInfoList.DoProcess()..and serialize the response");
                  result = oOpMgr.DoProcess(oStateMgr, oGetDcdFileInfoListoInput).Serialize(GetOutputFormat());
@@ -470,26 +470,26 @@ namespace ZalviVia
                  // seconds.
                  return ReturnResponseForServiceOperations(result, stopwatch.ElapsedMilliseconds/1000.0);
               }
-         catch (Milerel.DataServices.Common.Exceptions.BusinessException exception)
+         catch (Personify.DataServices.Common.Exceptions.BusinessException exception)
               {
                  string message = string.Format("Exception occured while executing GetDcdFileInfoList service operation: {0}", exception.ShortMessage);
                  _loggerRequestResponseServiceOperations.DebugException(message, exception);
-                 throw new DataServiceException(400, "MilerelError", exception.ShortMessage, "US-EN", exception);
+                 throw new DataServiceException(400, "PersonifyError", exception.ShortMessage, "US-EN", exception);
               }
-         catch (Milerel.DataServices.Common.Exceptions.RuntimeException exception)
+         catch (Personify.DataServices.Common.Exceptions.RuntimeException exception)
               {
                  string message = string.Format("Runtime exception occured while executing GetDcdFileInfoList service operation: {0}", exception.Message);
                  _loggerRequestResponseServiceOperations.ErrorException(message, exception);
-                 throw new DataServiceException(400, "MilerelRuntimeError", message, "US-EN", exception);
+                 throw new DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", exception);
               }
          catch (Exception exception)
               {
                  string message = string.Format("Runtime exception occured while executing GetDcdFileInfoList service operation: {0}", exception.Message);
                  _loggerRequestResponseServiceOperations.ErrorException(message, exception);
-                 throw Milerel.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(exception);
+                 throw Personify.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(exception);
               }
          finally  {
-                 System.Web.HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey );
+                 System.Web.HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey );
               }
       }
 
@@ -507,12 +507,12 @@ namespace ZalviVia
          try  {
                  Stopwatch stopwatch = new Stopwatch();
                  stopwatch.Start();
-                 System.Web.HttpContext.Current.Items[MilerelServiceOperationNameKey] = "GetExhibitorProductForMeeting";
+                 System.Web.HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "GetExhibitorProductForMeeting";
 
                  _logger.Debug("{0}In 'GetExhibitorProductForMeeting' Service Operation{0}=============================", Environment.NewLine);
 
                  Utils.CheckAPIFloorVersion(ModelAssemblyName, "GetExhibitorProductForMeeting",Utils.ServiceNameType.Select);
-                 var oOpMgr = MilerelServiceOperationFactory.GetServiceOpManagerInstance("GetExhibitorProductForMeeting");
+                 var oOpMgr = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("GetExhibitorProductForMeeting");
 
                  _logger.Trace("Reading request content..");
                  var data = OperationContext.Current.RequestContext.RequestMessage.ToReadableString();
@@ -525,7 +525,7 @@ namespace ZalviVia
                  GetExhibitorForMeetingProductInput  oGetExhibitorForMeetingProductoInput = data.ToBusinessEntity<GetExhibitorForMeetingProductInput>(GetSourceFormatting(System.Web.HttpContext.Current.Request.ContentType));
 
                  _logger.Trace("Deserialization done..Getting StateMgr ready..");
-                 var oStateMgr = Milerel.Persistence.BocStateFactory.GetNewInstance();
+                 var oStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 
                  _logger.Trace("StateMgr is ready..Trying to execute GetExhibitorProductForMeeting.DoProcess()..and serialize the response");
                  // The manager is looked up by the operation name, not by the input type name, so
@@ -538,30 +538,30 @@ namespace ZalviVia
                  _logger.Trace("Saved to session..returning the xml/json back to consumer");
                  return ReturnResponseForServiceOperations(result, stopwatch.ElapsedMilliseconds/1000.0);
               }
-         catch (Milerel.DataServices.Common.Exceptions.BusinessException exception)
+         catch (Personify.DataServices.Common.Exceptions.BusinessException exception)
               {
                  string message = string.Format("Exception occured while executing GetExhibitorProductForMeeting service operation: {0}", exception.ShortMessage);
                  _loggerRequestResponseServiceOperations.DebugException(message, exception);
-                 throw new DataServiceException(400, "MilerelError", exception.ShortMessage, "US-EN", exception);
+                 throw new DataServiceException(400, "PersonifyError", exception.ShortMessage, "US-EN", exception);
               }
-         catch (Milerel.DataServices.Common.Exceptions.RuntimeException exception)
+         catch (Personify.DataServices.Common.Exceptions.RuntimeException exception)
               {
                  string message = string.Format("Runtime exception occured while executing GetExhibitorProductForMeeting service operation: {0}", exception.Message);
                  _loggerRequestResponseServiceOperations.ErrorException(message, exception);
                  // As in every operation here, a RuntimeException yields 400 with the operation
                  // name inside the client-facing message.
-                 throw new DataServiceException(400, "MilerelRuntimeError", message, "US-EN", exception);
+                 throw new DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", exception);
               }
          catch (Exception exception)
               {
                  string message = string.Format("Runtime exception occured while executing GetExhibitorProductForMeeting service operation: {0}", exception.Message);
                  _loggerRequestResponseServiceOperations.ErrorException(message, exception);
-                 throw Milerel.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(exception);
+                 throw Personify.DataServices.Common.Exceptions.ExceptionManager.CreateDataServiceException(exception);
               }
          finally  {
                  // Clears the operation name on every exit path, as each method in the region
                  // does.
-                 System.Web.HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey );
+                 System.Web.HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey );
               }
       }
       #endregion

@@ -16,19 +16,15 @@ using System.ServiceModel;
 using System.ServiceModel.Activation;
 using System.ServiceModel.Syndication;
 using Personify.DataServices.Common.Factories;
-using Personify.DataServices.Common.MefContractInterfaces;
-using Personify.DataServices.Common.Constants;
 using Personify.DataServices.Common.Helpers;
-using Personify.DataServices.Common.Providers.Caching;
+using Personify.DataServices.Common.Constants;
 using Personify.DataServices.Common.Exceptions;
 using Personify.DataServices.EF.Model.Base.DataModel;
 using Personify.Logging;
 using Personify.Persistence;
 using Personify.DataServices.Serialization;
-using Personify.DataServices.Common.Configuration;
 using System.ServiceModel.Dispatcher;
 using Personify.DataServices.Common;
-using Personify.DataServices.Common.Providers;
 using System.Diagnostics;
 
 namespace ZalviVia

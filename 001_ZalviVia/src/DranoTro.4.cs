@@ -9,7 +9,6 @@ using DataModel = Personify.DataServices.EF.Model.Base.DataModel;
 using Personify.DataServices.Common.Exceptions;
 using Personify.DataServices.Common.Helpers;
 using Personify.DataServices.Serialization;
-using Personify.Collections;
 using Personify.Persistence;
 using System.Diagnostics;
 using Personify.Logging;
@@ -17,7 +16,6 @@ using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.ServiceModel.Activation;
 using System.Data.Services.Client;
-using Personify.DataServices.Common.ServiceRequest;
 
 
 

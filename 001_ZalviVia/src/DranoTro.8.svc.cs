@@ -13,7 +13,6 @@ using System.ServiceModel;
 using System.ServiceModel.Activation;
 using System.ServiceModel.Web;
 using System.Web;
-using Personify.DataServices.Common.Enums;
 using Personify.DataServices.Common.Exceptions;
 using Personify.DataServices.Common.Factories;
 using Personify.DataServices.Common.Helpers;

@@ -11,7 +11,6 @@ using Personify.DataServices.Common.Exceptions;
 using Personify.DataServices.Common.Factories;
 using Personify.DataServices.Common.Helpers;
 using Personify.DataServices.Common.Interfaces;
-using Personify.DataServices.Common.Security;
 using Personify.DataServices.EF.Model.Base.DataModel;
 using Personify.DataServices.Serialization;
 using Personify.Logging;

@@ -8,13 +8,13 @@
  * Failures are logged and rethrown as DataServiceException, and the finally block always removes
  * the name tag.
  */
-using Milerel.DataServices.Common.Exceptions;
-using Milerel.DataServices.Common.Factories;
-using Milerel.DataServices.Common.Helpers;
-using Milerel.DataServices.EF.Model.Base;
-using Milerel.DataServices.EF.Model.Base.DataModel;
-using Milerel.DataServices.Serialization;
-using Milerel.Logging;
+using Personify.DataServices.Common.Exceptions;
+using Personify.DataServices.Common.Factories;
+using Personify.DataServices.Common.Helpers;
+using Personify.DataServices.EF.Model.Base;
+using Personify.DataServices.EF.Model.Base.DataModel;
+using Personify.DataServices.Serialization;
+using Personify.Logging;
 using System;
 using System.Data.Services;
 using System.Diagnostics;
@@ -24,7 +24,7 @@ using System.Web;
 
 namespace ZalviVia
 {
-    public partial class DranoTro : DataService<MilerelEntitiesBase>
+    public partial class DranoTro : DataService<PersonifyEntitiesBase>
     {
 		/// <summary>
 		/// POST with a bare body style, so the message body is not wrapped in an element named
@@ -51,7 +51,7 @@ namespace ZalviVia
 				// running in this request can read it; the finally block removes it again. The
 				// same literal feeds the log line, the version check and the factory lookup, so a
 				// rename has to change all four.
-				HttpContext.Current.Items[MilerelServiceOperationNameKey] = "DeleteWebShoppingCartItems";
+				HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "DeleteWebShoppingCartItems";
 				_logger.Debug("{0}In 'DeleteWebShoppingCartItems' Service Operation{0}=============================", System.Environment.NewLine);
 				// Runs before any request content is read, so anything it throws skips
 				// deserialization and the handler and goes straight to the catch chain below.
@@ -59,7 +59,7 @@ namespace ZalviVia
 				// The handler is chosen by a name string at run time, and nothing in this method
 				// ties it at compile time to the input type deserialized below, so the two are
 				// kept in step by hand.
-				var serviceOpMgrInstance = MilerelServiceOperationFactory.GetServiceOpManagerInstance("DeleteWebShoppingCartItems");
+				var serviceOpMgrInstance = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("DeleteWebShoppingCartItems");
 				#endregion
 
 				#region parse and log request / deserialize objects passed into the service
@@ -72,13 +72,13 @@ namespace ZalviVia
 				_logger.Trace("Trying to deserialize the entity sent..");
 				// The format used to parse the text is derived from the request Content-Type
 				// header, so the header, not the body, decides how the body is read.
-				var _DeleteWebShoppingCartItemsInput = requestContentString.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.DeleteWebShoppingCartItemsInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
+				var _DeleteWebShoppingCartItemsInput = requestContentString.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.DeleteWebShoppingCartItemsInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
 				#endregion
 
 				_logger.Trace("Deserialization done..Getting StateMgr ready..");
 				// A new state manager is created for every call, so nothing is carried between
 				// requests through this variable.
-				var milerelStateMgr = Milerel.Persistence.BocStateFactory.GetNewInstance();
+				var milerelStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 				_logger.Trace("StateMgr is ready..Trying to execute DeleteWebShoppingCartItems.DoProcess()..and serialize the response");
 				// DoProcess and serialization share one expression. If either throws, Save below
 				// is never reached, so a failed request saves nothing through this state manager.
@@ -94,10 +94,10 @@ namespace ZalviVia
 			catch (BusinessException be)
 			{
 				// Business errors are logged only at debug level. The client sees just
-				// ShortMessage, with status 400 and error code MilerelError.
+				// ShortMessage, with status 400 and error code PersonifyError.
 				var message = string.Format("Exception occured while executing DeleteWebShoppingCartItems service operation: {0}", be.ShortMessage);
 				_loggerRequestResponseServiceOperations.DebugException(message, be);
-				throw new System.Data.Services.DataServiceException(400, "MilerelError", be.ShortMessage, "US-EN", be);
+				throw new System.Data.Services.DataServiceException(400, "PersonifyError", be.ShortMessage, "US-EN", be);
 			}
 			catch (RuntimeException re)
 			{
@@ -105,7 +105,7 @@ namespace ZalviVia
 				// message is the full formatted text, which includes re.Message.
 				var message = string.Format("Runtime exception occured while executing DeleteWebShoppingCartItems service operation: {0}", re.Message);
 				_loggerRequestResponseServiceOperations.ErrorException(message, re);
-				throw new System.Data.Services.DataServiceException(400, "MilerelRuntimeError", message, "US-EN", re);
+				throw new System.Data.Services.DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", re);
 			}
 			catch (Exception ex)
 			{
@@ -120,7 +120,7 @@ namespace ZalviVia
 			{
 				// Runs after success and after every rethrow, so the operation name never outlives
 				// the call in Items.
-				HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+				HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 			}
 		}
 
@@ -140,10 +140,10 @@ namespace ZalviVia
 				watch.Start();
 				// This key must stay paired with the finally block below; if either is removed or
 				// renamed alone, the Items entry is left behind or never cleared.
-				HttpContext.Current.Items[MilerelServiceOperationNameKey] = "GetAffiliateRoster";
+				HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "GetAffiliateRoster";
 				_logger.Debug("{0}In 'GetAffiliateRoster' Service Operation{0}=============================", System.Environment.NewLine);
 				Utils.CheckAPIFloorVersion(ModelAssemblyName, "GetAffiliateRoster", Utils.ServiceNameType.Persistence);
-				var serviceOpMgrInstance = MilerelServiceOperationFactory.GetServiceOpManagerInstance("GetAffiliateRoster");
+				var serviceOpMgrInstance = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("GetAffiliateRoster");
 				#endregion
 
 				#region parse and log request / deserialize objects passed into the service
@@ -156,11 +156,11 @@ namespace ZalviVia
 				_logger.Trace("Trying to deserialize the entity sent..");
 				// The generic argument fixes the input type; the handler found under
 				// "GetAffiliateRoster" receives exactly this object.
-				var _AffiliateRosterInput = requestContentString.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.AffiliateRosterInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
+				var _AffiliateRosterInput = requestContentString.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.AffiliateRosterInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
 				#endregion
 
 				_logger.Trace("Deserialization done..Getting StateMgr ready..");
-				var milerelStateMgr = Milerel.Persistence.BocStateFactory.GetNewInstance();
+				var milerelStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 				_logger.Trace("StateMgr is ready..Trying to execute GetAffiliateRoster.DoProcess()..and serialize the response");
 				responseString = serviceOpMgrInstance.DoProcess(milerelStateMgr, _AffiliateRosterInput).Serialize(GetOutputFormat());
 				_logger.Trace("Executed GetAffiliateRoster.DoProcess()..Trying to save to session (if any)..");
@@ -177,13 +177,13 @@ namespace ZalviVia
 				// The DataServiceException arguments are status 400, error code, client message,
 				// message language "US-EN", and the original exception kept as the inner
 				// exception.
-				throw new System.Data.Services.DataServiceException(400, "MilerelError", be.ShortMessage, "US-EN", be);
+				throw new System.Data.Services.DataServiceException(400, "PersonifyError", be.ShortMessage, "US-EN", be);
 			}
 			catch (RuntimeException re)
 			{
 				var message = string.Format("Runtime exception occured while executing GetAffiliateRoster service operation: {0}", re.Message);
 				_loggerRequestResponseServiceOperations.ErrorException(message, re);
-				throw new System.Data.Services.DataServiceException(400, "MilerelRuntimeError", message, "US-EN", re);
+				throw new System.Data.Services.DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", re);
 			}
 			catch (Exception ex)
 			{
@@ -194,7 +194,7 @@ namespace ZalviVia
 			finally
 			{
 				// Cleared here even when deserialization or DoProcess throws.
-				HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+				HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 			}
 		}
 
@@ -211,10 +211,10 @@ namespace ZalviVia
 				#region Setup Logging and Utils for current request
 				var watch = new Stopwatch();
 				watch.Start();
-				HttpContext.Current.Items[MilerelServiceOperationNameKey] = "GetApplicationParameterValue";
+				HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "GetApplicationParameterValue";
 				_logger.Debug("{0}In 'GetApplicationParameterValue' Service Operation{0}=============================", System.Environment.NewLine);
 				Utils.CheckAPIFloorVersion(ModelAssemblyName, "GetApplicationParameterValue", Utils.ServiceNameType.Persistence);
-				var serviceOpMgrInstance = MilerelServiceOperationFactory.GetServiceOpManagerInstance("GetApplicationParameterValue");
+				var serviceOpMgrInstance = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("GetApplicationParameterValue");
 				#endregion
 
 				#region parse and log request / deserialize objects passed into the service
@@ -225,11 +225,11 @@ namespace ZalviVia
 				_logger.Trace("Trying to deserialize the entity sent..");
 				// The body is deserialized as GeneralStringOutput, the same name the string
 				// parameter carries, and that object is what the handler receives as input.
-				var _GeneralStringOutput = requestContentString.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.GeneralStringOutput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
+				var _GeneralStringOutput = requestContentString.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.GeneralStringOutput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
 				#endregion
 
 				_logger.Trace("Deserialization done..Getting StateMgr ready..");
-				var milerelStateMgr = Milerel.Persistence.BocStateFactory.GetNewInstance();
+				var milerelStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 				_logger.Trace("StateMgr is ready..Trying to execute GetApplicationParameterValue.DoProcess()..and serialize the response");
 				// The output format comes from GetOutputFormat, independent of the request
 				// Content-Type used above, so a request and its response can use different
@@ -246,15 +246,15 @@ namespace ZalviVia
 				_loggerRequestResponseServiceOperations.DebugException(message, be);
 				// ShortMessage goes to the client while the full exception stays attached as inner
 				// exception and in the debug log.
-				throw new System.Data.Services.DataServiceException(400, "MilerelError", be.ShortMessage, "US-EN", be);
+				throw new System.Data.Services.DataServiceException(400, "PersonifyError", be.ShortMessage, "US-EN", be);
 			}
 			catch (RuntimeException re)
 			{
 				var message = string.Format("Runtime exception occured while executing GetApplicationParameterValue service operation: {0}", re.Message);
 				_loggerRequestResponseServiceOperations.ErrorException(message, re);
-				// The error code MilerelRuntimeError lets a client tell this case from a business
+				// The error code PersonifyRuntimeError lets a client tell this case from a business
 				// failure, though both use status 400.
-				throw new System.Data.Services.DataServiceException(400, "MilerelRuntimeError", message, "US-EN", re);
+				throw new System.Data.Services.DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", re);
 			}
 			catch (Exception ex)
 			{
@@ -265,7 +265,7 @@ namespace ZalviVia
 			finally
 			{
 				// Runs last on every path through the method.
-				HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+				HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 			}
 		}
 
@@ -282,10 +282,10 @@ namespace ZalviVia
 				#region Setup Logging and Utils for current request
 				var watch = new Stopwatch();
 				watch.Start();
-				HttpContext.Current.Items[MilerelServiceOperationNameKey] = "GetAwardsProgramDetail";
+				HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "GetAwardsProgramDetail";
 				_logger.Debug("{0}In 'GetAwardsProgramDetail' Service Operation{0}=============================", System.Environment.NewLine);
 				Utils.CheckAPIFloorVersion(ModelAssemblyName, "GetAwardsProgramDetail", Utils.ServiceNameType.Persistence);
-				var serviceOpMgrInstance = MilerelServiceOperationFactory.GetServiceOpManagerInstance("GetAwardsProgramDetail");
+				var serviceOpMgrInstance = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("GetAwardsProgramDetail");
 				#endregion
 
 				#region parse and log request / deserialize objects passed into the service
@@ -297,11 +297,11 @@ namespace ZalviVia
 				// Deserializes into GetAwardsProgramListingInput, the same input type
 				// GetAwardsProgramListing uses; only the handler key differs between the two
 				// operations.
-				var _GetAwardsProgramListingInput = requestContentString.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.GetAwardsProgramListingInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
+				var _GetAwardsProgramListingInput = requestContentString.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.GetAwardsProgramListingInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
 				#endregion
 
 				_logger.Trace("Deserialization done..Getting StateMgr ready..");
-				var milerelStateMgr = Milerel.Persistence.BocStateFactory.GetNewInstance();
+				var milerelStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 				_logger.Trace("StateMgr is ready..Trying to execute GetAwardsProgramDetail.DoProcess()..and serialize the response");
 				// Which handler runs here depends only on the factory key above, so the same input
 				// can drive listing and detail behaviour.
@@ -319,13 +319,13 @@ namespace ZalviVia
 				_loggerRequestResponseServiceOperations.DebugException(message, be);
 				// Same mapping as the other operations: a business failure always becomes status
 				// 400 with ShortMessage.
-				throw new System.Data.Services.DataServiceException(400, "MilerelError", be.ShortMessage, "US-EN", be);
+				throw new System.Data.Services.DataServiceException(400, "PersonifyError", be.ShortMessage, "US-EN", be);
 			}
 			catch (RuntimeException re)
 			{
 				var message = string.Format("Runtime exception occured while executing GetAwardsProgramDetail service operation: {0}", re.Message);
 				_loggerRequestResponseServiceOperations.ErrorException(message, re);
-				throw new System.Data.Services.DataServiceException(400, "MilerelRuntimeError", message, "US-EN", re);
+				throw new System.Data.Services.DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", re);
 			}
 			catch (Exception ex)
 			{
@@ -337,7 +337,7 @@ namespace ZalviVia
 			{
 				// Removes the key set at the top so later work in this HTTP request does not see
 				// this operation's name.
-				HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+				HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 			}
 		}
 
@@ -354,12 +354,12 @@ namespace ZalviVia
 				#region Setup Logging and Utils for current request
 				var watch = new Stopwatch();
 				watch.Start();
-				HttpContext.Current.Items[MilerelServiceOperationNameKey] = "GetAwardsProgramListing";
+				HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "GetAwardsProgramListing";
 				_logger.Debug("{0}In 'GetAwardsProgramListing' Service Operation{0}=============================", System.Environment.NewLine);
 				Utils.CheckAPIFloorVersion(ModelAssemblyName, "GetAwardsProgramListing", Utils.ServiceNameType.Persistence);
 				// Resolved by name on each call; the returned instance is used only within this
 				// request.
-				var serviceOpMgrInstance = MilerelServiceOperationFactory.GetServiceOpManagerInstance("GetAwardsProgramListing");
+				var serviceOpMgrInstance = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("GetAwardsProgramListing");
 				#endregion
 
 				#region parse and log request / deserialize objects passed into the service
@@ -370,11 +370,11 @@ namespace ZalviVia
 				_logger.Trace("Trying to deserialize the entity sent..");
 				// Shares its input type with GetAwardsProgramDetail, so a change to
 				// GetAwardsProgramListingInput affects both operations.
-				var _GetAwardsProgramListingInput = requestContentString.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.GetAwardsProgramListingInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
+				var _GetAwardsProgramListingInput = requestContentString.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.GetAwardsProgramListingInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
 				#endregion
 
 				_logger.Trace("Deserialization done..Getting StateMgr ready..");
-				var milerelStateMgr = Milerel.Persistence.BocStateFactory.GetNewInstance();
+				var milerelStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 				_logger.Trace("StateMgr is ready..Trying to execute GetAwardsProgramListing.DoProcess()..and serialize the response");
 				// The serialized text returned here is what ReturnResponseForServiceOperations
 				// receives below.
@@ -388,13 +388,13 @@ namespace ZalviVia
 			{
 				var message = string.Format("Exception occured while executing GetAwardsProgramListing service operation: {0}", be.ShortMessage);
 				_loggerRequestResponseServiceOperations.DebugException(message, be);
-				throw new System.Data.Services.DataServiceException(400, "MilerelError", be.ShortMessage, "US-EN", be);
+				throw new System.Data.Services.DataServiceException(400, "PersonifyError", be.ShortMessage, "US-EN", be);
 			}
 			catch (RuntimeException re)
 			{
 				var message = string.Format("Runtime exception occured while executing GetAwardsProgramListing service operation: {0}", re.Message);
 				_loggerRequestResponseServiceOperations.ErrorException(message, re);
-				throw new System.Data.Services.DataServiceException(400, "MilerelRuntimeError", message, "US-EN", re);
+				throw new System.Data.Services.DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", re);
 			}
 			catch (Exception ex)
 			{
@@ -407,7 +407,7 @@ namespace ZalviVia
 			finally
 			{
 				// Cleanup of the per-request operation name.
-				HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+				HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 			}
 		}
 
@@ -425,10 +425,10 @@ namespace ZalviVia
 				var watch = new Stopwatch();
 				watch.Start();
 				// The Items entry holds this name only while the method runs.
-				HttpContext.Current.Items[MilerelServiceOperationNameKey] = "GetAwardsProgramNavigationBar";
+				HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "GetAwardsProgramNavigationBar";
 				_logger.Debug("{0}In 'GetAwardsProgramNavigationBar' Service Operation{0}=============================", System.Environment.NewLine);
 				Utils.CheckAPIFloorVersion(ModelAssemblyName, "GetAwardsProgramNavigationBar", Utils.ServiceNameType.Persistence);
-				var serviceOpMgrInstance = MilerelServiceOperationFactory.GetServiceOpManagerInstance("GetAwardsProgramNavigationBar");
+				var serviceOpMgrInstance = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("GetAwardsProgramNavigationBar");
 				#endregion
 
 				#region parse and log request / deserialize objects passed into the service
@@ -439,11 +439,11 @@ namespace ZalviVia
 				_logger.Trace("Trying to deserialize the entity sent..");
 				// Uses its own GetAwardsProgramNavigationBarInput type, unlike the detail and
 				// listing operations, which share one.
-				var _GetAwardsProgramNavigationBarInput = requestContentString.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.GetAwardsProgramNavigationBarInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
+				var _GetAwardsProgramNavigationBarInput = requestContentString.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.GetAwardsProgramNavigationBarInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
 				#endregion
 
 				_logger.Trace("Deserialization done..Getting StateMgr ready..");
-				var milerelStateMgr = Milerel.Persistence.BocStateFactory.GetNewInstance();
+				var milerelStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 				_logger.Trace("StateMgr is ready..Trying to execute GetAwardsProgramNavigationBar.DoProcess()..and serialize the response");
 				// The handler gets the new state manager and the typed input; its return value is
 				// serialized straight away.
@@ -458,14 +458,14 @@ namespace ZalviVia
 			{
 				var message = string.Format("Exception occured while executing GetAwardsProgramNavigationBar service operation: {0}", be.ShortMessage);
 				_loggerRequestResponseServiceOperations.DebugException(message, be);
-				throw new System.Data.Services.DataServiceException(400, "MilerelError", be.ShortMessage, "US-EN", be);
+				throw new System.Data.Services.DataServiceException(400, "PersonifyError", be.ShortMessage, "US-EN", be);
 			}
 			catch (RuntimeException re)
 			{
 				var message = string.Format("Runtime exception occured while executing GetAwardsProgramNavigationBar service operation: {0}", re.Message);
 				_loggerRequestResponseServiceOperations.ErrorException(message, re);
 				// The client message here embeds re.Message.
-				throw new System.Data.Services.DataServiceException(400, "MilerelRuntimeError", message, "US-EN", re);
+				throw new System.Data.Services.DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", re);
 			}
 			catch (Exception ex)
 			{
@@ -476,7 +476,7 @@ namespace ZalviVia
 			finally
 			{
 				// Runs on success and failure alike.
-				HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+				HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 			}
 		}
 
@@ -493,12 +493,12 @@ namespace ZalviVia
 				#region Setup Logging and Utils for current request
 				var watch = new Stopwatch();
 				watch.Start();
-				HttpContext.Current.Items[MilerelServiceOperationNameKey] = "GetBestRateStructureForCustomer";
+				HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "GetBestRateStructureForCustomer";
 				_logger.Debug("{0}In 'GetBestRateStructureForCustomer' Service Operation{0}=============================", System.Environment.NewLine);
 				Utils.CheckAPIFloorVersion(ModelAssemblyName, "GetBestRateStructureForCustomer", Utils.ServiceNameType.Persistence);
 				// The key string must match the one used to register the handler with
-				// MilerelServiceOperationFactory for the lookup to find it.
-				var serviceOpMgrInstance = MilerelServiceOperationFactory.GetServiceOpManagerInstance("GetBestRateStructureForCustomer");
+				// PersonifyServiceOperationFactory for the lookup to find it.
+				var serviceOpMgrInstance = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("GetBestRateStructureForCustomer");
 				#endregion
 
 				#region parse and log request / deserialize objects passed into the service
@@ -509,11 +509,11 @@ namespace ZalviVia
 				_logger.Trace("Trying to deserialize the entity sent..");
 				// The body is parsed into GetBestRateStructureForCustomerInput in the format
 				// chosen from Content-Type.
-				var _GetBestRateStructureForCustomerInput = requestContentString.ToBusinessEntity<Milerel.DataServices.EF.Model.Base.DataModel.GetBestRateStructureForCustomerInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
+				var _GetBestRateStructureForCustomerInput = requestContentString.ToBusinessEntity<Personify.DataServices.EF.Model.Base.DataModel.GetBestRateStructureForCustomerInput>(GetSourceFormatting(HttpContext.Current.Request.ContentType));
 				#endregion
 
 				_logger.Trace("Deserialization done..Getting StateMgr ready..");
-				var milerelStateMgr = Milerel.Persistence.BocStateFactory.GetNewInstance();
+				var milerelStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 				_logger.Trace("StateMgr is ready..Trying to execute GetBestRateStructureForCustomer.DoProcess()..and serialize the response");
 				// The result of DoProcess is serialized immediately.
 				responseString = serviceOpMgrInstance.DoProcess(milerelStateMgr, _GetBestRateStructureForCustomerInput).Serialize(GetOutputFormat());
@@ -529,14 +529,14 @@ namespace ZalviVia
 			{
 				var message = string.Format("Exception occured while executing GetBestRateStructureForCustomer service operation: {0}", be.ShortMessage);
 				_loggerRequestResponseServiceOperations.DebugException(message, be);
-				throw new System.Data.Services.DataServiceException(400, "MilerelError", be.ShortMessage, "US-EN", be);
+				throw new System.Data.Services.DataServiceException(400, "PersonifyError", be.ShortMessage, "US-EN", be);
 			}
 			catch (RuntimeException re)
 			{
 				var message = string.Format("Runtime exception occured while executing GetBestRateStructureForCustomer service operation: {0}", re.Message);
 				_loggerRequestResponseServiceOperations.ErrorException(message, re);
 				// The runtime exception is kept as the inner exception for server-side diagnosis.
-				throw new System.Data.Services.DataServiceException(400, "MilerelRuntimeError", message, "US-EN", re);
+				throw new System.Data.Services.DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", re);
 			}
 			catch (Exception ex)
 			{
@@ -548,7 +548,7 @@ namespace ZalviVia
 			finally
 			{
 				// Clears the operation name on every path.
-				HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+				HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 			}
 		}
 

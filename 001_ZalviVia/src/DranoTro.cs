@@ -9,11 +9,9 @@ using System.Web.SessionState;
 using Personify;
 using Personify.DataServices.Common.Constants;
 using Personify.DataServices.Common.Exceptions;
-using Personify.DataServices.Common.Exceptions.ExceptionProcessor;
 using Personify.DataServices.Common.Factories;
 using Personify.DataServices.Common.Helpers;
 using Personify.DataServices.Common.Interfaces;
-using Personify.DataServices.Common.Managers;
 using Personify.DataServices.EF.Model.Base.DataModel;
 using Personify.DataServices.Serialization;
 using System.ServiceModel;
@@ -21,7 +19,6 @@ using System.ServiceModel.Activation;
 using Personify.Persistence;
 using System.ServiceModel.Web;
 using System.Linq;
-using Personify.DataServices.Common.Security;
 
 #endregion
 

@@ -8,7 +8,6 @@ using Personify.DataServices.Common.Exceptions;
 using Personify.DataServices.Common.Factories;
 using Personify.DataServices.Common.Helpers;
 using Personify.DataServices.Common.Interfaces;
-using Personify.DataServices.Common.PersonifyAPIIntegration;
 using Personify.DataServices.EF.Model.Base.DataModel;
 using Personify.Logging;
 using Personify.Persistence;

@@ -17,24 +17,20 @@ using System.ServiceModel.Activation;
 using System.ServiceModel.Web;
 using System.Web;
 using System.Xml.Linq;
-using Personify.DataServices.Common.Configuration;
 using Personify.DataServices.Common.Exceptions;
 using Personify.DataServices.Common.Factories;
 using Personify.DataServices.Common.Helpers;
 using Personify.DataServices.Common.Interfaces;
 using Personify.DataServices.Serialization;
-using Personify.DataServices.Serialization.Exceptions;
 using Personify.Logging;
 using Personify.DataServices.EF.Model.Base.DataModel;
 using System.Data.Objects;
 using System.Data.Services.Providers;
 using System.Web.Hosting;
 using Personify.Persistence;
-using ZalviVia.Helpers;
+
 using System.Web.Security;
-using Personify.DataServices.Common.Validators;
 using System.Diagnostics;
-using Personify.DataServices.Common.Configuration.Schema;
 
 namespace ZalviVia
 {

@@ -1,7 +1,6 @@
 using Personify.DataServices.Common;
 using Personify.DataServices.Common.Factories;
 using Personify.DataServices.Common.Helpers;
-using Personify.DataServices.Common.Helpers.Caching;
 using Personify.DataServices.Common.Interfaces;
 using Personify.DataServices.EF.Model.MSEC.DataModel;
 using Personify.DataServices.Serialization;

@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Resources;
 using System.Web;
 using Personify.DataServices.EF.Model;
-using Personify.DataServices.EF.Model.OBNORA.ServiceOperations;
 using Personify.DataServices.EF.Model.OBNORA.DataModel;
 using Personify.DataServices.Serialization;
 using Personify.DataServices.Common.Exceptions;

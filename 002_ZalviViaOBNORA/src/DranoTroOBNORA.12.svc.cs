@@ -1,10 +1,10 @@
-using Milerel.DataServices.Common.Exceptions;
-using Milerel.DataServices.Common.Factories;
-using Milerel.DataServices.Common.Helpers;
-using Milerel.DataServices.Common.Interfaces;
-using Milerel.DataServices.EF.Model.OBNORA.DataModel;
-using Milerel.DataServices.Serialization;
-using Milerel.Persistence;
+using Personify.DataServices.Common.Exceptions;
+using Personify.DataServices.Common.Factories;
+using Personify.DataServices.Common.Helpers;
+using Personify.DataServices.Common.Interfaces;
+using Personify.DataServices.EF.Model.OBNORA.DataModel;
+using Personify.DataServices.Serialization;
+using Personify.Persistence;
 using System;
 using System.Data.Services;
 using System.Diagnostics;
@@ -14,7 +14,7 @@ using System.Web;
 
 namespace ZalviVia.OBNORA
 {
-    public partial class DranoTroOBNORA : DataService<MilerelEntitiesOBNORA>
+    public partial class DranoTroOBNORA : DataService<PersonifyEntitiesOBNORA>
     {
 		[WebInvoke(Method = "POST", UriTemplate = "ProductStarRatingReportAbuse", BodyStyle = WebMessageBodyStyle.Bare)]
 		[SingleResult]
@@ -38,16 +38,16 @@ namespace ZalviVia.OBNORA
 
                     // Store the service operation name in the request's context. We use this key later in one of the 
                     // response formatters to get the correct output directive from the output map entry
-                    HttpContext.Current.Items[MilerelServiceOperationNameKey] = "ProductStarRatingReportAbuse";
+                    HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "ProductStarRatingReportAbuse";
 
                     _logger.Debug("{0}In 'ProductStarRatingReportAbuse' Service Operation{0}=============================", Environment.NewLine);
 
                     // Check whether minimum floor version is configured or not.
-                    Milerel.DataServices.Common.Helpers.Utils.CheckAPIFloorVersion(ModelAssemblyName,
-                                                                "ProductStarRatingReportAbuse", Milerel.DataServices.Common.Helpers.Utils.ServiceNameType.OperationService);
+                    Personify.DataServices.Common.Helpers.Utils.CheckAPIFloorVersion(ModelAssemblyName,
+                                                                "ProductStarRatingReportAbuse", Personify.DataServices.Common.Helpers.Utils.ServiceNameType.OperationService);
 
 				    // Get service operation manager instance using factory
-				    serviceOpBusiness = MilerelServiceOperationFactory.GetServiceOpManagerInstance("ProductStarRatingReportAbuse");
+				    serviceOpBusiness = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("ProductStarRatingReportAbuse");
 
 				    _logger.Trace("Reading request content..");
 
@@ -85,13 +85,13 @@ namespace ZalviVia.OBNORA
                 {
                     string errMsg = string.Format("Exception occured while executing ProductStarRatingReportAbuse service operation: {0}", ex.ShortMessage);
                     _loggerRequestResponseServiceOperations.DebugException(errMsg, ex);
-                    throw new DataServiceException((int)System.Net.HttpStatusCode.BadRequest, "MilerelError", ex.ShortMessage, "US-EN", ex);
+                    throw new DataServiceException((int)System.Net.HttpStatusCode.BadRequest, "PersonifyError", ex.ShortMessage, "US-EN", ex);
                 }
                 catch (RuntimeException ex)
                 {
                     string errMsg = string.Format("Runtime exception occured while executing ProductStarRatingReportAbuse service operation: {0}", ex.Message);
                     _loggerRequestResponseServiceOperations.ErrorException(errMsg, ex);
-                    throw new DataServiceException(400, "MilerelRuntimeError", errMsg, "US-EN", ex);
+                    throw new DataServiceException(400, "PersonifyRuntimeError", errMsg, "US-EN", ex);
                 }
                 catch (Exception ex)
                 {
@@ -103,7 +103,7 @@ namespace ZalviVia.OBNORA
 	        finally
 	        {
 		        // Clean the context after the service operation.
-		        HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+		        HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 	        }
         }
 		        
@@ -132,16 +132,16 @@ namespace ZalviVia.OBNORA
 
                     // Store the service operation name in the request's context. We use this key later in one of the 
                     // response formatters to get the correct output directive from the output map entry
-                    HttpContext.Current.Items[MilerelServiceOperationNameKey] = "ReverseReceipt";
+                    HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "ReverseReceipt";
 
                     _logger.Debug("{0}In 'ReverseReceipt' Service Operation{0}=============================", Environment.NewLine);
 
                     // Check whether minimum floor version is configured or not.
-                    Milerel.DataServices.Common.Helpers.Utils.CheckAPIFloorVersion(ModelAssemblyName,
-                                                                "ReverseReceipt", Milerel.DataServices.Common.Helpers.Utils.ServiceNameType.OperationService);
+                    Personify.DataServices.Common.Helpers.Utils.CheckAPIFloorVersion(ModelAssemblyName,
+                                                                "ReverseReceipt", Personify.DataServices.Common.Helpers.Utils.ServiceNameType.OperationService);
 
 				    // Get service operation manager instance using factory
-				    serviceOpBusiness = MilerelServiceOperationFactory.GetServiceOpManagerInstance("ReverseReceipt");
+				    serviceOpBusiness = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("ReverseReceipt");
 
 				    _logger.Trace("Reading request content..");
 
@@ -179,13 +179,13 @@ namespace ZalviVia.OBNORA
                 {
                     string errMsg = string.Format("Exception occured while executing ReverseReceipt service operation: {0}", ex.ShortMessage);
                     _loggerRequestResponseServiceOperations.DebugException(errMsg, ex);
-                    throw new DataServiceException((int)System.Net.HttpStatusCode.BadRequest, "MilerelError", ex.ShortMessage, "US-EN", ex);
+                    throw new DataServiceException((int)System.Net.HttpStatusCode.BadRequest, "PersonifyError", ex.ShortMessage, "US-EN", ex);
                 }
                 catch (RuntimeException ex)
                 {
                     string errMsg = string.Format("Runtime exception occured while executing ReverseReceipt service operation: {0}", ex.Message);
                     _loggerRequestResponseServiceOperations.ErrorException(errMsg, ex);
-                    throw new DataServiceException(400, "MilerelRuntimeError", errMsg, "US-EN", ex);
+                    throw new DataServiceException(400, "PersonifyRuntimeError", errMsg, "US-EN", ex);
                 }
                 catch (Exception ex)
                 {
@@ -197,7 +197,7 @@ namespace ZalviVia.OBNORA
 	        finally
 	        {
 		        // Clean the context after the service operation.
-		        HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+		        HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 	        }
         }
 		        
@@ -226,16 +226,16 @@ namespace ZalviVia.OBNORA
 
                     // Store the service operation name in the request's context. We use this key later in one of the 
                     // response formatters to get the correct output directive from the output map entry
-                    HttpContext.Current.Items[MilerelServiceOperationNameKey] = "SaveCusSegmentControl";
+                    HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "SaveCusSegmentControl";
 
                     _logger.Debug("{0}In 'SaveCusSegmentControl' Service Operation{0}=============================", Environment.NewLine);
 
                     // Check whether minimum floor version is configured or not.
-                    Milerel.DataServices.Common.Helpers.Utils.CheckAPIFloorVersion(ModelAssemblyName,
-                                                                "SaveCusSegmentControl", Milerel.DataServices.Common.Helpers.Utils.ServiceNameType.OperationService);
+                    Personify.DataServices.Common.Helpers.Utils.CheckAPIFloorVersion(ModelAssemblyName,
+                                                                "SaveCusSegmentControl", Personify.DataServices.Common.Helpers.Utils.ServiceNameType.OperationService);
 
 				    // Get service operation manager instance using factory
-				    serviceOpBusiness = MilerelServiceOperationFactory.GetServiceOpManagerInstance("SaveCusSegmentControl");
+				    serviceOpBusiness = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("SaveCusSegmentControl");
 
 				    _logger.Trace("Reading request content..");
 
@@ -273,13 +273,13 @@ namespace ZalviVia.OBNORA
                 {
                     string errMsg = string.Format("Exception occured while executing SaveCusSegmentControl service operation: {0}", ex.ShortMessage);
                     _loggerRequestResponseServiceOperations.DebugException(errMsg, ex);
-                    throw new DataServiceException((int)System.Net.HttpStatusCode.BadRequest, "MilerelError", ex.ShortMessage, "US-EN", ex);
+                    throw new DataServiceException((int)System.Net.HttpStatusCode.BadRequest, "PersonifyError", ex.ShortMessage, "US-EN", ex);
                 }
                 catch (RuntimeException ex)
                 {
                     string errMsg = string.Format("Runtime exception occured while executing SaveCusSegmentControl service operation: {0}", ex.Message);
                     _loggerRequestResponseServiceOperations.ErrorException(errMsg, ex);
-                    throw new DataServiceException(400, "MilerelRuntimeError", errMsg, "US-EN", ex);
+                    throw new DataServiceException(400, "PersonifyRuntimeError", errMsg, "US-EN", ex);
                 }
                 catch (Exception ex)
                 {
@@ -291,7 +291,7 @@ namespace ZalviVia.OBNORA
 	        finally
 	        {
 		        // Clean the context after the service operation.
-		        HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+		        HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 	        }
         }
 		        
@@ -320,16 +320,16 @@ namespace ZalviVia.OBNORA
 
                     // Store the service operation name in the request's context. We use this key later in one of the 
                     // response formatters to get the correct output directive from the output map entry
-                    HttpContext.Current.Items[MilerelServiceOperationNameKey] = "SaveCustomerSubAuditInfo";
+                    HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "SaveCustomerSubAuditInfo";
 
                     _logger.Debug("{0}In 'SaveCustomerSubAuditInfo' Service Operation{0}=============================", Environment.NewLine);
 
                     // Check whether minimum floor version is configured or not.
-                    Milerel.DataServices.Common.Helpers.Utils.CheckAPIFloorVersion(ModelAssemblyName,
-                                                                "SaveCustomerSubAuditInfo", Milerel.DataServices.Common.Helpers.Utils.ServiceNameType.OperationService);
+                    Personify.DataServices.Common.Helpers.Utils.CheckAPIFloorVersion(ModelAssemblyName,
+                                                                "SaveCustomerSubAuditInfo", Personify.DataServices.Common.Helpers.Utils.ServiceNameType.OperationService);
 
 				    // Get service operation manager instance using factory
-				    serviceOpBusiness = MilerelServiceOperationFactory.GetServiceOpManagerInstance("SaveCustomerSubAuditInfo");
+				    serviceOpBusiness = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("SaveCustomerSubAuditInfo");
 
 				    _logger.Trace("Reading request content..");
 
@@ -367,13 +367,13 @@ namespace ZalviVia.OBNORA
                 {
                     string errMsg = string.Format("Exception occured while executing SaveCustomerSubAuditInfo service operation: {0}", ex.ShortMessage);
                     _loggerRequestResponseServiceOperations.DebugException(errMsg, ex);
-                    throw new DataServiceException((int)System.Net.HttpStatusCode.BadRequest, "MilerelError", ex.ShortMessage, "US-EN", ex);
+                    throw new DataServiceException((int)System.Net.HttpStatusCode.BadRequest, "PersonifyError", ex.ShortMessage, "US-EN", ex);
                 }
                 catch (RuntimeException ex)
                 {
                     string errMsg = string.Format("Runtime exception occured while executing SaveCustomerSubAuditInfo service operation: {0}", ex.Message);
                     _loggerRequestResponseServiceOperations.ErrorException(errMsg, ex);
-                    throw new DataServiceException(400, "MilerelRuntimeError", errMsg, "US-EN", ex);
+                    throw new DataServiceException(400, "PersonifyRuntimeError", errMsg, "US-EN", ex);
                 }
                 catch (Exception ex)
                 {
@@ -385,7 +385,7 @@ namespace ZalviVia.OBNORA
 	        finally
 	        {
 		        // Clean the context after the service operation.
-		        HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+		        HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 	        }
         }
 		
@@ -411,16 +411,16 @@ namespace ZalviVia.OBNORA
 
                     // Store the service operation name in the request's context. We use this key later in one of the 
                     // response formatters to get the correct output directive from the output map entry
-                    HttpContext.Current.Items[MilerelServiceOperationNameKey] = "SaveGuestCustomer";
+                    HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "SaveGuestCustomer";
 
                     _logger.Debug("{0}In 'SaveGuestCustomer' Service Operation{0}=============================", Environment.NewLine);
 
                     // Check whether minimum floor version is configured or not.
-                    Milerel.DataServices.Common.Helpers.Utils.CheckAPIFloorVersion(ModelAssemblyName,
-                                                                "SaveGuestCustomer", Milerel.DataServices.Common.Helpers.Utils.ServiceNameType.OperationService);
+                    Personify.DataServices.Common.Helpers.Utils.CheckAPIFloorVersion(ModelAssemblyName,
+                                                                "SaveGuestCustomer", Personify.DataServices.Common.Helpers.Utils.ServiceNameType.OperationService);
 
 				    // Get service operation manager instance using factory
-				    serviceOpBusiness = MilerelServiceOperationFactory.GetServiceOpManagerInstance("SaveGuestCustomer");
+				    serviceOpBusiness = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("SaveGuestCustomer");
 
 				    _logger.Trace("Reading request content..");
 
@@ -458,13 +458,13 @@ namespace ZalviVia.OBNORA
                 {
                     string errMsg = string.Format("Exception occured while executing SaveGuestCustomer service operation: {0}", ex.ShortMessage);
                     _loggerRequestResponseServiceOperations.DebugException(errMsg, ex);
-                    throw new DataServiceException((int)System.Net.HttpStatusCode.BadRequest, "MilerelError", ex.ShortMessage, "US-EN", ex);
+                    throw new DataServiceException((int)System.Net.HttpStatusCode.BadRequest, "PersonifyError", ex.ShortMessage, "US-EN", ex);
                 }
                 catch (RuntimeException ex)
                 {
                     string errMsg = string.Format("Runtime exception occured while executing SaveGuestCustomer service operation: {0}", ex.Message);
                     _loggerRequestResponseServiceOperations.ErrorException(errMsg, ex);
-                    throw new DataServiceException(400, "MilerelRuntimeError", errMsg, "US-EN", ex);
+                    throw new DataServiceException(400, "PersonifyRuntimeError", errMsg, "US-EN", ex);
                 }
                 catch (Exception ex)
                 {
@@ -476,7 +476,7 @@ namespace ZalviVia.OBNORA
 	        finally
 	        {
 		        // Clean the context after the service operation.
-		        HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+		        HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 	        }
         }
 		        
@@ -505,16 +505,16 @@ namespace ZalviVia.OBNORA
 
                     // Store the service operation name in the request's context. We use this key later in one of the 
                     // response formatters to get the correct output directive from the output map entry
-                    HttpContext.Current.Items[MilerelServiceOperationNameKey] = "SaveShoppingCartOrder";
+                    HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "SaveShoppingCartOrder";
 
                     _logger.Debug("{0}In 'SaveShoppingCartOrder' Service Operation{0}=============================", Environment.NewLine);
 
                     // Check whether minimum floor version is configured or not.
-                    Milerel.DataServices.Common.Helpers.Utils.CheckAPIFloorVersion(ModelAssemblyName,
-                                                                "SaveShoppingCartOrder", Milerel.DataServices.Common.Helpers.Utils.ServiceNameType.OperationService);
+                    Personify.DataServices.Common.Helpers.Utils.CheckAPIFloorVersion(ModelAssemblyName,
+                                                                "SaveShoppingCartOrder", Personify.DataServices.Common.Helpers.Utils.ServiceNameType.OperationService);
 
 				    // Get service operation manager instance using factory
-				    serviceOpBusiness = MilerelServiceOperationFactory.GetServiceOpManagerInstance("SaveShoppingCartOrder");
+				    serviceOpBusiness = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("SaveShoppingCartOrder");
 
 				    _logger.Trace("Reading request content..");
 
@@ -552,13 +552,13 @@ namespace ZalviVia.OBNORA
                 {
                     string errMsg = string.Format("Exception occured while executing SaveShoppingCartOrder service operation: {0}", ex.ShortMessage);
                     _loggerRequestResponseServiceOperations.DebugException(errMsg, ex);
-                    throw new DataServiceException((int)System.Net.HttpStatusCode.BadRequest, "MilerelError", ex.ShortMessage, "US-EN", ex);
+                    throw new DataServiceException((int)System.Net.HttpStatusCode.BadRequest, "PersonifyError", ex.ShortMessage, "US-EN", ex);
                 }
                 catch (RuntimeException ex)
                 {
                     string errMsg = string.Format("Runtime exception occured while executing SaveShoppingCartOrder service operation: {0}", ex.Message);
                     _loggerRequestResponseServiceOperations.ErrorException(errMsg, ex);
-                    throw new DataServiceException(400, "MilerelRuntimeError", errMsg, "US-EN", ex);
+                    throw new DataServiceException(400, "PersonifyRuntimeError", errMsg, "US-EN", ex);
                 }
                 catch (Exception ex)
                 {
@@ -570,7 +570,7 @@ namespace ZalviVia.OBNORA
 	        finally
 	        {
 		        // Clean the context after the service operation.
-		        HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+		        HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 	        }
         }
 		        
@@ -599,16 +599,16 @@ namespace ZalviVia.OBNORA
 
                     // Store the service operation name in the request's context. We use this key later in one of the 
                     // response formatters to get the correct output directive from the output map entry
-                    HttpContext.Current.Items[MilerelServiceOperationNameKey] = "SendEmail";
+                    HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "SendEmail";
 
                     _logger.Debug("{0}In 'SendEmail' Service Operation{0}=============================", Environment.NewLine);
 
                     // Check whether minimum floor version is configured or not.
-                    Milerel.DataServices.Common.Helpers.Utils.CheckAPIFloorVersion(ModelAssemblyName,
-                                                                "SendEmail", Milerel.DataServices.Common.Helpers.Utils.ServiceNameType.OperationService);
+                    Personify.DataServices.Common.Helpers.Utils.CheckAPIFloorVersion(ModelAssemblyName,
+                                                                "SendEmail", Personify.DataServices.Common.Helpers.Utils.ServiceNameType.OperationService);
 
 				    // Get service operation manager instance using factory
-				    serviceOpBusiness = MilerelServiceOperationFactory.GetServiceOpManagerInstance("SendEmail");
+				    serviceOpBusiness = PersonifyServiceOperationFactory.GetServiceOpManagerInstance("SendEmail");
 
 				    _logger.Trace("Reading request content..");
 
@@ -646,13 +646,13 @@ namespace ZalviVia.OBNORA
                 {
                     string errMsg = string.Format("Exception occured while executing SendEmail service operation: {0}", ex.ShortMessage);
                     _loggerRequestResponseServiceOperations.DebugException(errMsg, ex);
-                    throw new DataServiceException((int)System.Net.HttpStatusCode.BadRequest, "MilerelError", ex.ShortMessage, "US-EN", ex);
+                    throw new DataServiceException((int)System.Net.HttpStatusCode.BadRequest, "PersonifyError", ex.ShortMessage, "US-EN", ex);
                 }
                 catch (RuntimeException ex)
                 {
                     string errMsg = string.Format("Runtime exception occured while executing SendEmail service operation: {0}", ex.Message);
                     _loggerRequestResponseServiceOperations.ErrorException(errMsg, ex);
-                    throw new DataServiceException(400, "MilerelRuntimeError", errMsg, "US-EN", ex);
+                    throw new DataServiceException(400, "PersonifyRuntimeError", errMsg, "US-EN", ex);
                 }
                 catch (Exception ex)
                 {
@@ -664,7 +664,7 @@ namespace ZalviVia.OBNORA
 	        finally
 	        {
 		        // Clean the context after the service operation.
-		        HttpContext.Current.Items.Remove(MilerelServiceOperationNameKey);
+		        HttpContext.Current.Items.Remove(PersonifyServiceOperationNameKey);
 	        }
         }
     }

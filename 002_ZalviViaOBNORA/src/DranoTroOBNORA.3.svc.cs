@@ -20,7 +20,6 @@ using Personify.Persistence;
 using Personify.DataServices.Common;
 using Personify.DataServices.Common.Interfaces;
 using System.Net;
-using Personify.DataServices.Common.Helpers.Logging;
 using System.Diagnostics;
 
 

@@ -9,6 +9,7 @@ using System.Xml.Serialization;
 using Personify.DataServices.Serialization;
 using Personify.DataServices.Common.Interfaces;
 using Personify.DataServices.EF.Model.OBNORA;
+using DataModel = Personify.DataServices.EF.Model.OBNORA.DataModel;
 using Personify.DataServices.Common.Exceptions;
 using Personify.DataServices.Common.Helpers;
 using Personify.DataServices.Common.Factories;

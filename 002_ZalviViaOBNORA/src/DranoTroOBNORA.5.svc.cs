@@ -22,15 +22,12 @@ using Personify.DataServices.Common.Helpers;
 using Personify.DataServices.Common.Factories;
 using Personify.DataServices.Common.Interfaces;
 using Personify.DataServices.EF.Model.OBNORA.DataModel;
-using Personify.DataServices.Common.Providers;
 using Personify.DataServices.Common.Exceptions;
 using Personify.DataServices.Common.Constants;
 using Personify.DataServices.Serialization;
 
 using Personify.Logging;
 using Personify.Persistence;
-using Personify.DataServices.Common.Base;
-using Personify.DataServices.Common.Contracts.AssemblyMetadata;
 
 namespace ZalviVia.OBNORA
 {

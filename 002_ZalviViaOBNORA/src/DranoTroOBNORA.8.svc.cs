@@ -13,6 +13,7 @@ using Personify.DataServices.Common.Factories;
 using Personify.DataServices.Common.Helpers;
 using Personify.DataServices.Common.Interfaces;
 using Personify.DataServices.EF.Model.OBNORA;
+using DataModel = Personify.DataServices.EF.Model.OBNORA.DataModel;
 using Personify.DataServices.EF.Model.OBNORA.DataModel;
 using Personify.DataServices.Serialization;
 using Personify.Logging;

@@ -15,7 +15,6 @@ using System.Linq;
 using Personify.Logging;
 
 using Personify.DataServices.Common.Factories;
-using Personify.DataServices.Common.PersonifyAPIIntegration;
 using Personify.DataServices.Common.Helpers;
 using Personify.DataServices.Common.Exceptions;
 using Personify.DataServices.Common.Interfaces;
@@ -30,7 +29,6 @@ using Personify.DataServices.Common.Constants;
 using System.Data.Services.Providers;
 
 using Personify.DataServices.Common;
-using Personify.DataServices.EF.Model.Common;
 
 namespace ZalviVia.OBNORA
 {

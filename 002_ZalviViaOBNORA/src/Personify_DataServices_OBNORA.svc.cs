@@ -9,9 +9,7 @@ using Personify.DataServices.Common.Exceptions;
 using Personify.DataServices.Common.Factories;
 using Personify.DataServices.Common.Helpers;
 using Personify.Persistence;
-using Personify.DataServices.Common.Helpers.Definitions.Enums;
 using System.Diagnostics;
-using ZalviVia.Helpers;
 using Personify.DataServices.EF.Model.OBNORA.DataModel;
 
 namespace ZalviVia.OBNORA
