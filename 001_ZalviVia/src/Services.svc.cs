@@ -28,7 +28,6 @@ using System.Data.Objects;
 using System.Data.Services.Providers;
 using System.Web.Hosting;
 using Personify.Persistence;
-
 using System.Web.Security;
 using System.Diagnostics;
 
