@@ -159,7 +159,7 @@ namespace ZalviVia
                     {
                         _logger.Debug("File name:{0}; File alias: {1}",
                                      downloadFileName.FileName, downloadFileName.FileAlias);
-                        downloadFileNames.Add(downloadFileName.FileName, downloadFileName.FileAlias);
+                        downloadFileNames[downloadFileName.FileName] = downloadFileName.FileAlias;
                     }
                 }
 
