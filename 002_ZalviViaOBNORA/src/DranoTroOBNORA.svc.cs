@@ -250,7 +250,7 @@ namespace ZalviVia.OBNORA
                 long cartItemId;
                 if (!long.TryParse(shoppingCartItemId, out cartItemId))
                 {
-                    cartItemId = 0;
+                    throw new Personify.DataServices.Common.Exceptions.RuntimeException("Invalid value found for ShoppingCartItemId to SaveCartWorkflowData");
                 }
 
                 var wfData = OperationContext.Current.RequestContext.RequestMessage.ToByteArray();
