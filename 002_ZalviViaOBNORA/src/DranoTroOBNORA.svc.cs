@@ -174,7 +174,7 @@ namespace ZalviVia.OBNORA
                     foreach (var f in downloadFolderParams.FileNames)
                     {
                         _logger.Debug("File name:{0}; File alias: {1}", f.FileName, f.FileAlias);
-                        dictFiles.Add(f.FileName, f.FileAlias);
+                        dictFiles[f.FileName] = f.FileAlias;
                     }
                 }
 
