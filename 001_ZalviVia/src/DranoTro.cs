@@ -226,7 +226,7 @@ namespace ZalviVia
 
                 if (!Int64.TryParse(shoppingCartItemId, out itemID))
                 {
-                    itemID = 0;
+                    throw new RuntimeException("Invalid value found for ShoppingCartItemId to SaveCartWorkflowData");
                 }
 
                 byte[] inputXMLData = OperationContext.Current.RequestContext.RequestMessage.ToByteArray();
