@@ -68,6 +68,14 @@ namespace ServiceTests
                 Assert.Equal(new[] { "first.txt", "second.txt" }, archive.Entries.Select(e => e.FullName));
                 Assert.Equal("two", new StreamReader(archive.GetEntry("second.txt").Open()).ReadToEnd());
             }
+
+            WriteDownload("001_ZalviVia", Path.Combine("Documents", "Minutes", "one.txt"), "one");
+            var listedTwice = _services.Post(Services.DranoTro + "/DownloadFolder", "{\"DownloadResourceType\":\"Documents\",\"FolderName\":\"Minutes\"," +
+                "\"FileNames\":[{\"FileName\":\"one.txt\",\"FileAlias\":\"first.txt\"},{\"FileName\":\"one.txt\",\"FileAlias\":\"again.txt\"}]}");
+            using (var archive = new ZipArchive(listedTwice.Content.ReadAsStreamAsync().Result))
+            {
+                Assert.Equal(new[] { "again.txt" }, archive.Entries.Select(e => e.FullName));
+            }
         }
 
         [Fact]
@@ -97,6 +105,10 @@ namespace ServiceTests
             var empty = _services.Post(Services.DranoTroOBNORA + "/SaveCartWorkflowData?shoppingCartItemId='43'", new ByteArrayContent(new byte[0]));
             Assert.Equal(HttpStatusCode.BadRequest, empty.StatusCode);
             Assert.Contains("Invalid Input to SaveCartWorkflowData", Services.Text(empty));
+
+            var notANumber = _services.Post(Services.DranoTroOBNORA + "/SaveCartWorkflowData?shoppingCartItemId='abc'", "<Workflow/>", "application/xml");
+            Assert.Equal(HttpStatusCode.BadRequest, notANumber.StatusCode);
+            Assert.Contains("Invalid value found for ShoppingCartItemId", Services.Text(notANumber));
 
             var form = new MultipartFormDataContent { { new StringContent("1"), "subCustomerId" }, { new ByteArrayContent(new byte[] { 1 }), "image", "me.png" } };
             var noCustomer = _services.Post(Services.DranoTro + "/UploadCusImageMobile", form);
