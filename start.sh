@@ -1,14 +1,14 @@
 #!/usr/bin/env bash
 # Builds both parts and serves them until stopped: nginx on 127.0.0.1:${PORT:-8080} in front of Mono's
-# FastCGI ASP.NET server, /ZalviVia -> 001_ZalviVia and /ZalviViaOBNORA -> 002_ZalviViaOBNORA.
+# FastCGI ASP.NET server, /ZalviVia -> ZalviVia and /ZalviViaOBNORA -> ZalviViaOBNORA.
 set -euo pipefail
 root=$(cd "$(dirname "$0")" && pwd)
 port=${PORT:-8080}
 run=$(mktemp -d)
 trap 'kill $(jobs -p) 2>/dev/null; rm -rf "$run"' EXIT
 
-dotnet build "$root/001_ZalviVia/ZalviVia.csproj" -nologo -v q
-dotnet build "$root/002_ZalviViaOBNORA/ZalviViaOBNORA.csproj" -nologo -v q
+dotnet build "$root/ZalviVia/ZalviVia.csproj" -nologo -v q
+dotnet build "$root/ZalviViaOBNORA/ZalviViaOBNORA.csproj" -nologo -v q
 
 cat > "$run/nginx.conf" <<EOF
 user $(id -un);
@@ -34,7 +34,7 @@ http {
 EOF
 
 export MONO_IOMAP=all
-fastcgi-mono-server4 --applications="/ZalviVia:$root/001_ZalviVia,/ZalviViaOBNORA:$root/002_ZalviViaOBNORA" \
+fastcgi-mono-server4 --applications="/ZalviVia:$root/ZalviVia,/ZalviViaOBNORA:$root/ZalviViaOBNORA" \
   --socket=unix --filename="$run/fastcgi.sock" &
 nginx -c "$run/nginx.conf" &
 echo "Serving http://127.0.0.1:$port/ZalviVia/DranoTro.svc and http://127.0.0.1:$port/ZalviViaOBNORA/ (Ctrl-C stops)"

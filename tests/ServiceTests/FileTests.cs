@@ -30,13 +30,13 @@ namespace ServiceTests
             Assert.Equal(HttpStatusCode.OK, uploaded.StatusCode);
             var keyAndName = Services.Text(uploaded);
             Assert.EndsWith("_notes.txt", keyAndName);
-            Assert.Equal(new byte[] { 1, 2, 3, 250 }, File.ReadAllBytes(AppData("001_ZalviVia", "Uploads", keyAndName.Split('_')[0], "notes.txt")));
+            Assert.Equal(new byte[] { 1, 2, 3, 250 }, File.ReadAllBytes(AppData("ZalviVia", "Uploads", keyAndName.Split('_')[0], "notes.txt")));
         }
 
         [Fact]
         public void FileDownloadSendsTheFile()
         {
-            WriteDownload("001_ZalviVia", Path.Combine("Documents", "a.txt"), "contents of a");
+            WriteDownload("ZalviVia", Path.Combine("Documents", "a.txt"), "contents of a");
             var found = _services.Get(Services.DranoTro + "/FileDownload?downloadResourceType='Documents'&fileName='a.txt'&additionalPathExtension=''");
             Assert.Equal("contents of a", Services.Text(found));
             Assert.Equal("a.txt", found.Content.Headers.ContentDisposition.FileName.Trim('"'));
@@ -58,8 +58,8 @@ namespace ServiceTests
         [Fact]
         public void DownloadFolderZipsTheFilesUnderTheirAliases()
         {
-            WriteDownload("002_ZalviViaOBNORA", Path.Combine("Documents", "Minutes", "one.txt"), "one");
-            WriteDownload("002_ZalviViaOBNORA", Path.Combine("Documents", "Minutes", "two.txt"), "two");
+            WriteDownload("ZalviViaOBNORA", Path.Combine("Documents", "Minutes", "one.txt"), "one");
+            WriteDownload("ZalviViaOBNORA", Path.Combine("Documents", "Minutes", "two.txt"), "two");
             var zip = _services.Post(Services.DranoTroOBNORA + "/DownloadFolder", "{\"DownloadResourceType\":\"Documents\",\"FolderName\":\"Minutes\",\"CompressionLevel\":12," +
                 "\"FileNames\":[{\"FileName\":\"one.txt\",\"FileAlias\":\"first.txt\"},{\"FileName\":\"two.txt\",\"FileAlias\":\"second.txt\"}]}");
             Assert.Equal("application/zip", zip.Content.Headers.ContentType.MediaType);
@@ -69,7 +69,7 @@ namespace ServiceTests
                 Assert.Equal("two", new StreamReader(archive.GetEntry("second.txt").Open()).ReadToEnd());
             }
 
-            WriteDownload("001_ZalviVia", Path.Combine("Documents", "Minutes", "one.txt"), "one");
+            WriteDownload("ZalviVia", Path.Combine("Documents", "Minutes", "one.txt"), "one");
             var listedTwice = _services.Post(Services.DranoTro + "/DownloadFolder", "{\"DownloadResourceType\":\"Documents\",\"FolderName\":\"Minutes\"," +
                 "\"FileNames\":[{\"FileName\":\"one.txt\",\"FileAlias\":\"first.txt\"},{\"FileName\":\"one.txt\",\"FileAlias\":\"again.txt\"}]}");
             using (var archive = new ZipArchive(listedTwice.Content.ReadAsStreamAsync().Result))
@@ -83,7 +83,7 @@ namespace ServiceTests
         {
             var saved = _services.Post(Services.DranoTro + "/SaveCartWorkflowData?shoppingCartItemId='42'", "<Workflow><Step>2</Step></Workflow>", "application/xml");
             Assert.Equal("True", Services.Text(saved));
-            Assert.Equal("<Workflow><Step>2</Step></Workflow>", File.ReadAllText(AppData("001_ZalviVia", "CartWorkflow", "42.xml")));
+            Assert.Equal("<Workflow><Step>2</Step></Workflow>", File.ReadAllText(AppData("ZalviVia", "CartWorkflow", "42.xml")));
         }
 
         [Fact]
@@ -92,7 +92,7 @@ namespace ServiceTests
             var form = new MultipartFormDataContent { { new StringContent("C-77"), "masterCustomerId" }, { new StringContent("1"), "subCustomerId" }, { new ByteArrayContent(new byte[] { 137, 80, 78, 71 }), "image", "me.png" } };
             var uploaded = _services.Post(Services.DranoTroOBNORA + "/UploadCusImageMobile", form);
             Assert.Equal("True", Services.Text(uploaded));
-            Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(AppData("002_ZalviViaOBNORA", "CustomerImages", "C-77_1")));
+            Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(AppData("ZalviViaOBNORA", "CustomerImages", "C-77_1")));
         }
 
         [Fact]

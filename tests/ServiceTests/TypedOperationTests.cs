@@ -31,7 +31,7 @@ namespace ServiceTests
             var jsonp = _services.Post(Services.DranoTro + "/GetProductRelatedFiles?$format=json&$callback=cb", "{\"ProductId\":\"P-1\"}");
             Assert.Equal("cb({\"ProductId\":\"P-1\"})", Services.Text(jsonp));
 
-            var log = File.ReadAllText(Path.Combine(Services.Repository, "001_ZalviVia", "App_Data", "logs", "trace.log"));
+            var log = File.ReadAllText(Path.Combine(Services.Repository, "ZalviVia", "App_Data", "logs", "trace.log"));
             Assert.Contains("Request Message Content: {\"ProductId\":\"P-1\",\"Quantity\":\"2\",\"Password\":\"*****\"}", log);
             Assert.Contains("Serialized Response Content: {\"ProductId\":\"P-1\",\"Quantity\":\"2\",\"Password\":\"*****\"}", log);
             Assert.DoesNotContain("pw-1234", log);
