@@ -78,14 +78,14 @@ namespace ZalviVia
 				_logger.Trace("Deserialization done..Getting StateMgr ready..");
 				// A new state manager is created for every call, so nothing is carried between
 				// requests through this variable.
-				var milerelStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
+				var stateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 				_logger.Trace("StateMgr is ready..Trying to execute DeleteWebShoppingCartItems.DoProcess()..and serialize the response");
 				// DoProcess and serialization share one expression. If either throws, Save below
 				// is never reached, so a failed request saves nothing through this state manager.
-				responseString = serviceOpMgrInstance.DoProcess(milerelStateMgr, _DeleteWebShoppingCartItemsInput).Serialize(GetOutputFormat());
+				responseString = serviceOpMgrInstance.DoProcess(stateMgr, _DeleteWebShoppingCartItemsInput).Serialize(GetOutputFormat());
 				_logger.Trace("Executed DeleteWebShoppingCartItems.DoProcess()..Trying to save to session (if any)..");
 				// Save runs after the response text is fully built but before it is handed back.
-				milerelStateMgr.Save();
+				stateMgr.Save();
 				_logger.Trace("Saved to session..returning the xml/json back to consumer");
 				// Dividing by a double gives seconds with a fraction: 1530 ms becomes 1.53, where
 				// integer division would give 1.
@@ -160,13 +160,13 @@ namespace ZalviVia
 				#endregion
 
 				_logger.Trace("Deserialization done..Getting StateMgr ready..");
-				var milerelStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
+				var stateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 				_logger.Trace("StateMgr is ready..Trying to execute GetAffiliateRoster.DoProcess()..and serialize the response");
-				responseString = serviceOpMgrInstance.DoProcess(milerelStateMgr, _AffiliateRosterInput).Serialize(GetOutputFormat());
+				responseString = serviceOpMgrInstance.DoProcess(stateMgr, _AffiliateRosterInput).Serialize(GetOutputFormat());
 				_logger.Trace("Executed GetAffiliateRoster.DoProcess()..Trying to save to session (if any)..");
 				// Saved only on the success path; on any exception the state manager is simply
 				// dropped.
-				milerelStateMgr.Save();
+				stateMgr.Save();
 				_logger.Trace("Saved to session..returning the xml/json back to consumer");
 				return ReturnResponseForServiceOperations(responseString, watch.ElapsedMilliseconds / (double)1000);
 			}
@@ -229,14 +229,14 @@ namespace ZalviVia
 				#endregion
 
 				_logger.Trace("Deserialization done..Getting StateMgr ready..");
-				var milerelStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
+				var stateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 				_logger.Trace("StateMgr is ready..Trying to execute GetApplicationParameterValue.DoProcess()..and serialize the response");
 				// The output format comes from GetOutputFormat, independent of the request
 				// Content-Type used above, so a request and its response can use different
 				// formats.
-				responseString = serviceOpMgrInstance.DoProcess(milerelStateMgr, _GeneralStringOutput).Serialize(GetOutputFormat());
+				responseString = serviceOpMgrInstance.DoProcess(stateMgr, _GeneralStringOutput).Serialize(GetOutputFormat());
 				_logger.Trace("Executed GetApplicationParameterValue.DoProcess()..Trying to save to session (if any)..");
-				milerelStateMgr.Save();
+				stateMgr.Save();
 				_logger.Trace("Saved to session..returning the xml/json back to consumer");
 				return ReturnResponseForServiceOperations(responseString, watch.ElapsedMilliseconds / (double)1000);
 			}
@@ -301,13 +301,13 @@ namespace ZalviVia
 				#endregion
 
 				_logger.Trace("Deserialization done..Getting StateMgr ready..");
-				var milerelStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
+				var stateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 				_logger.Trace("StateMgr is ready..Trying to execute GetAwardsProgramDetail.DoProcess()..and serialize the response");
 				// Which handler runs here depends only on the factory key above, so the same input
 				// can drive listing and detail behaviour.
-				responseString = serviceOpMgrInstance.DoProcess(milerelStateMgr, _GetAwardsProgramListingInput).Serialize(GetOutputFormat());
+				responseString = serviceOpMgrInstance.DoProcess(stateMgr, _GetAwardsProgramListingInput).Serialize(GetOutputFormat());
 				_logger.Trace("Executed GetAwardsProgramDetail.DoProcess()..Trying to save to session (if any)..");
-				milerelStateMgr.Save();
+				stateMgr.Save();
 				_logger.Trace("Saved to session..returning the xml/json back to consumer");
 				// The elapsed value passed here is in seconds, taken from the watch started at the
 				// top of this method.
@@ -374,13 +374,13 @@ namespace ZalviVia
 				#endregion
 
 				_logger.Trace("Deserialization done..Getting StateMgr ready..");
-				var milerelStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
+				var stateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 				_logger.Trace("StateMgr is ready..Trying to execute GetAwardsProgramListing.DoProcess()..and serialize the response");
 				// The serialized text returned here is what ReturnResponseForServiceOperations
 				// receives below.
-				responseString = serviceOpMgrInstance.DoProcess(milerelStateMgr, _GetAwardsProgramListingInput).Serialize(GetOutputFormat());
+				responseString = serviceOpMgrInstance.DoProcess(stateMgr, _GetAwardsProgramListingInput).Serialize(GetOutputFormat());
 				_logger.Trace("Executed GetAwardsProgramListing.DoProcess()..Trying to save to session (if any)..");
-				milerelStateMgr.Save();
+				stateMgr.Save();
 				_logger.Trace("Saved to session..returning the xml/json back to consumer");
 				return ReturnResponseForServiceOperations(responseString, watch.ElapsedMilliseconds / (double)1000);
 			}
@@ -443,14 +443,14 @@ namespace ZalviVia
 				#endregion
 
 				_logger.Trace("Deserialization done..Getting StateMgr ready..");
-				var milerelStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
+				var stateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 				_logger.Trace("StateMgr is ready..Trying to execute GetAwardsProgramNavigationBar.DoProcess()..and serialize the response");
 				// The handler gets the new state manager and the typed input; its return value is
 				// serialized straight away.
-				responseString = serviceOpMgrInstance.DoProcess(milerelStateMgr, _GetAwardsProgramNavigationBarInput).Serialize(GetOutputFormat());
+				responseString = serviceOpMgrInstance.DoProcess(stateMgr, _GetAwardsProgramNavigationBarInput).Serialize(GetOutputFormat());
 				_logger.Trace("Executed GetAwardsProgramNavigationBar.DoProcess()..Trying to save to session (if any)..");
 				// State is saved only after serialization succeeds.
-				milerelStateMgr.Save();
+				stateMgr.Save();
 				_logger.Trace("Saved to session..returning the xml/json back to consumer");
 				return ReturnResponseForServiceOperations(responseString, watch.ElapsedMilliseconds / (double)1000);
 			}
@@ -513,14 +513,14 @@ namespace ZalviVia
 				#endregion
 
 				_logger.Trace("Deserialization done..Getting StateMgr ready..");
-				var milerelStateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
+				var stateMgr = Personify.Persistence.BocStateFactory.GetNewInstance();
 				_logger.Trace("StateMgr is ready..Trying to execute GetBestRateStructureForCustomer.DoProcess()..and serialize the response");
 				// The result of DoProcess is serialized immediately.
-				responseString = serviceOpMgrInstance.DoProcess(milerelStateMgr, _GetBestRateStructureForCustomerInput).Serialize(GetOutputFormat());
+				responseString = serviceOpMgrInstance.DoProcess(stateMgr, _GetBestRateStructureForCustomerInput).Serialize(GetOutputFormat());
 				_logger.Trace("Executed GetBestRateStructureForCustomer.DoProcess()..Trying to save to session (if any)..");
 				// The state manager is saved only after a successful serialization; an exception
 				// in DoProcess or Serialize leaves it unsaved.
-				milerelStateMgr.Save();
+				stateMgr.Save();
 				_logger.Trace("Saved to session..returning the xml/json back to consumer");
 				// The elapsed seconds are computed at this point, just before returning.
 				return ReturnResponseForServiceOperations(responseString, watch.ElapsedMilliseconds / (double)1000);

@@ -236,12 +236,12 @@ namespace ZalviVia
                     throw new RuntimeException("Invalid Input to SaveCartWorkflowData");
                 }
 
-                object ravAddUpdateCartWorkflowDataClassInstance = PersonifyServiceOperationFactory.GetServiceOpClassInstance("AddUpdateCartWorkflowData");
+                object addUpdateCartWorkflowDataClassInstance = PersonifyServiceOperationFactory.GetServiceOpClassInstance("AddUpdateCartWorkflowData");
 
                 object[] parameters = { "", "", itemID, inputXMLData };
 
-                var methodInfo = ravAddUpdateCartWorkflowDataClassInstance.GetType().GetMethod("Upload");
-                methodInfo.Invoke(ravAddUpdateCartWorkflowDataClassInstance, parameters);
+                var methodInfo = addUpdateCartWorkflowDataClassInstance.GetType().GetMethod("Upload");
+                methodInfo.Invoke(addUpdateCartWorkflowDataClassInstance, parameters);
 
                 IsSuccessful = true;
                 var returnValue = ReturnResponseForServiceOperations(IsSuccessful.ToString(), sw.ElapsedMilliseconds / 1000.0);
