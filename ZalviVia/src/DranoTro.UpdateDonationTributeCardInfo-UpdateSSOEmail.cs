@@ -135,8 +135,8 @@ namespace ZalviVia
                 // Runtime failures are logged at error level and also answered with 400, but with
                 // code PersonifyRuntimeError and a message that embeds the exception's Message
                 // text.
-                const string status = "Runtime exception occured while executing UpdateDonationTributeCardInfo service operation: {0}";
-                var message = string.Format(status, rex.Message);
+                const string messageTemplate = "Runtime exception occured while executing UpdateDonationTributeCardInfo service operation: {0}";
+                var message = string.Format(messageTemplate, rex.Message);
                 _loggerRequestResponseServiceOperations.ErrorException(message, rex);
                 throw new DataServiceException(400, "PersonifyRuntimeError", message, "US-EN", rex);
         }
@@ -145,8 +145,8 @@ namespace ZalviVia
 			// Any exception that is neither a BusinessException nor a RuntimeException lands here,
 			// whether it comes from logging, the version check, the factory, deserialization, the
 			// handler or serialization.
-			const string status = "Runtime exception occured while executing UpdateDonationTributeCardInfo service operation: {0}";
-			var message = string.Format(status, e.Message);
+			const string messageTemplate = "Runtime exception occured while executing UpdateDonationTributeCardInfo service operation: {0}";
+			var message = string.Format(messageTemplate, e.Message);
 			_loggerRequestResponseServiceOperations.ErrorException(message, e);
 			// The status code and message for these cases are decided by ExceptionManager, not
 			// here. A DataServiceException thrown from one catch clause is not caught by the later
@@ -240,8 +240,8 @@ namespace ZalviVia
         }
         catch (RuntimeException rex)
         {
-                const string status = "Runtime exception occured while executing UpdateIndividual service operation: {0}";
-                var message = string.Format(status, rex.Message);
+                const string messageTemplate = "Runtime exception occured while executing UpdateIndividual service operation: {0}";
+                var message = string.Format(messageTemplate, rex.Message);
                 _loggerRequestResponseServiceOperations.ErrorException(message, rex);
                 // Unlike the business case, the client message here is the full formatted status
                 // sentence, operation name included, and not just the exception's own text.
@@ -249,8 +249,8 @@ namespace ZalviVia
         }
         catch (Exception e)
         {
-			const string status = "Runtime exception occured while executing UpdateIndividual service operation: {0}";
-			var message = string.Format(status, e.Message);
+			const string messageTemplate = "Runtime exception occured while executing UpdateIndividual service operation: {0}";
+			var message = string.Format(messageTemplate, e.Message);
 			_loggerRequestResponseServiceOperations.ErrorException(message, e);
 			// The exception built by ExceptionManager is thrown directly, so this path adds no
 			// PersonifyError or PersonifyRuntimeError code of its own.
@@ -339,8 +339,8 @@ namespace ZalviVia
         }
         catch (RuntimeException rex)
         {
-                const string status = "Runtime exception occured while executing UpdateNameDemographic service operation: {0}";
-                var message = string.Format(status, rex.Message);
+                const string messageTemplate = "Runtime exception occured while executing UpdateNameDemographic service operation: {0}";
+                var message = string.Format(messageTemplate, rex.Message);
                 _loggerRequestResponseServiceOperations.ErrorException(message, rex);
                 // Each catch clause rethrows, so none of them returns a value and no partial
                 // result reaches the caller.
@@ -348,8 +348,8 @@ namespace ZalviVia
         }
         catch (Exception e)
         {
-			const string status = "Runtime exception occured while executing UpdateNameDemographic service operation: {0}";
-			var message = string.Format(status, e.Message);
+			const string messageTemplate = "Runtime exception occured while executing UpdateNameDemographic service operation: {0}";
+			var message = string.Format(messageTemplate, e.Message);
 			_loggerRequestResponseServiceOperations.ErrorException(message, e);
 			throw ExceptionManager.CreateDataServiceException(e);
         }
@@ -442,8 +442,8 @@ namespace ZalviVia
         }
         catch (RuntimeException rex)
         {
-                const string status = "Runtime exception occured while executing UpdateOrder service operation: {0}";
-                var message = string.Format(status, rex.Message);
+                const string messageTemplate = "Runtime exception occured while executing UpdateOrder service operation: {0}";
+                var message = string.Format(messageTemplate, rex.Message);
                 _loggerRequestResponseServiceOperations.ErrorException(message, rex);
                 // The runtime case logs at error level, unlike the debug-level business case, so
                 // runtime failures show up in error logs while business rejections do not.
@@ -451,8 +451,8 @@ namespace ZalviVia
         }
         catch (Exception e)
         {
-			const string status = "Runtime exception occured while executing UpdateOrder service operation: {0}";
-			var message = string.Format(status, e.Message);
+			const string messageTemplate = "Runtime exception occured while executing UpdateOrder service operation: {0}";
+			var message = string.Format(messageTemplate, e.Message);
 			_loggerRequestResponseServiceOperations.ErrorException(message, e);
 			// Whatever ExceptionManager returns is thrown as is, so the status code for these
 			// failures comes from there.
@@ -547,8 +547,8 @@ namespace ZalviVia
         }
         catch (RuntimeException rex)
         {
-                const string status = "Runtime exception occured while executing UpdateRenewalOrder service operation: {0}";
-                var message = string.Format(status, rex.Message);
+                const string messageTemplate = "Runtime exception occured while executing UpdateRenewalOrder service operation: {0}";
+                var message = string.Format(messageTemplate, rex.Message);
                 _loggerRequestResponseServiceOperations.ErrorException(message, rex);
                 // Runtime errors become a 400 PersonifyRuntimeError whose message includes the
                 // operation name and the exception message.
@@ -556,8 +556,8 @@ namespace ZalviVia
         }
         catch (Exception e)
         {
-			const string status = "Runtime exception occured while executing UpdateRenewalOrder service operation: {0}";
-			var message = string.Format(status, e.Message);
+			const string messageTemplate = "Runtime exception occured while executing UpdateRenewalOrder service operation: {0}";
+			var message = string.Format(messageTemplate, e.Message);
 			_loggerRequestResponseServiceOperations.ErrorException(message, e);
 			// Other exceptions are converted by ExceptionManager after being logged at error
 			// level.
@@ -648,8 +648,8 @@ namespace ZalviVia
         }
         catch (RuntimeException rex)
         {
-                const string status = "Runtime exception occured while executing UpdateShoppingCartOrder service operation: {0}";
-                var message = string.Format(status, rex.Message);
+                const string messageTemplate = "Runtime exception occured while executing UpdateShoppingCartOrder service operation: {0}";
+                var message = string.Format(messageTemplate, rex.Message);
                 _loggerRequestResponseServiceOperations.ErrorException(message, rex);
                 // A RuntimeException is answered with a 400 PersonifyRuntimeError whose message
                 // embeds the exception text.
@@ -657,8 +657,8 @@ namespace ZalviVia
         }
         catch (Exception e)
         {
-			const string status = "Runtime exception occured while executing UpdateShoppingCartOrder service operation: {0}";
-			var message = string.Format(status, e.Message);
+			const string messageTemplate = "Runtime exception occured while executing UpdateShoppingCartOrder service operation: {0}";
+			var message = string.Format(messageTemplate, e.Message);
 			_loggerRequestResponseServiceOperations.ErrorException(message, e);
 			// Any other exception is logged at error level and then replaced by the exception
 			// ExceptionManager builds.
@@ -751,8 +751,8 @@ namespace ZalviVia
         }
         catch (RuntimeException rex)
         {
-                const string status = "Runtime exception occured while executing UpdateSSOEmail service operation: {0}";
-                var message = string.Format(status, rex.Message);
+                const string messageTemplate = "Runtime exception occured while executing UpdateSSOEmail service operation: {0}";
+                var message = string.Format(messageTemplate, rex.Message);
                 _loggerRequestResponseServiceOperations.ErrorException(message, rex);
                 // The runtime message includes the operation name, so the client can tell which
                 // operation failed.
@@ -760,8 +760,8 @@ namespace ZalviVia
         }
         catch (Exception e)
         {
-			const string status = "Runtime exception occured while executing UpdateSSOEmail service operation: {0}";
-			var message = string.Format(status, e.Message);
+			const string messageTemplate = "Runtime exception occured while executing UpdateSSOEmail service operation: {0}";
+			var message = string.Format(messageTemplate, e.Message);
 			_loggerRequestResponseServiceOperations.ErrorException(message, e);
 			// The exception built by ExceptionManager is thrown after logging, so no Personify
 			// error code is set here.
