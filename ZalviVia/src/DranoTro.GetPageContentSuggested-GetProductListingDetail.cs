@@ -53,7 +53,7 @@ namespace ZalviVia
 
                 _logger.Trace("StateMgr is ready..Trying to execute GetPageContentSuggested.DoProcess()..and serialize the response");
 
-                sOutput = ((BusinessEntity)_comp.DoProcess(stateProvider, entityInput)).Serialize(GetOutputFormat());
+                sOutput = _comp.DoProcess(stateProvider, entityInput).Serialize(GetOutputFormat());
 
                 _logger.Trace("Executed GetPageContentSuggested.DoProcess()..Trying to save to session (if any)..");
                 stateProvider.Save();
@@ -113,7 +113,7 @@ namespace ZalviVia
 
                 _logger.Trace("StateMgr is ready..Trying to execute GetPaymentAmountBasedonOrderLines.DoProcess()..and serialize the response");
 
-                sOutput = ((BusinessEntity)_comp.DoProcess(stateProvider, entityInput)).Serialize(GetOutputFormat());
+                sOutput = _comp.DoProcess(stateProvider, entityInput).Serialize(GetOutputFormat());
 
                 _logger.Trace("Executed GetPaymentAmountBasedonOrderLines.DoProcess()..Trying to save to session (if any)..");
                 stateProvider.Save();
@@ -173,7 +173,7 @@ namespace ZalviVia
 
                 _logger.Trace("StateMgr is ready..Trying to execute GetPaymentType.DoProcess()..and serialize the response");
 
-                sOutput = ((BusinessEntity)_comp.DoProcess(stateProvider, entityInput)).Serialize(GetOutputFormat());
+                sOutput = _comp.DoProcess(stateProvider, entityInput).Serialize(GetOutputFormat());
 
                 _logger.Trace("Executed GetPaymentType.DoProcess()..Trying to save to session (if any)..");
                 stateProvider.Save();
@@ -233,7 +233,7 @@ namespace ZalviVia
 
                 _logger.Trace("StateMgr is ready..Trying to execute GetPayPalServerCredentials.DoProcess()..and serialize the response");
 
-                sOutput = ((BusinessEntity)_comp.DoProcess(stateProvider, entityInput)).Serialize(GetOutputFormat());
+                sOutput = _comp.DoProcess(stateProvider, entityInput).Serialize(GetOutputFormat());
 
                 _logger.Trace("Executed GetPayPalServerCredentials.DoProcess()..Trying to save to session (if any)..");
                 stateProvider.Save();
@@ -293,7 +293,7 @@ namespace ZalviVia
 
                 _logger.Trace("StateMgr is ready..Trying to execute GetPrimaryAddresses.DoProcess()..and serialize the response");
 
-                sOutput = ((BusinessEntity)_comp.DoProcess(stateProvider, entityInput)).Serialize(GetOutputFormat());
+                sOutput = _comp.DoProcess(stateProvider, entityInput).Serialize(GetOutputFormat());
 
                 _logger.Trace("Executed GetPrimaryAddresses.DoProcess()..Trying to save to session (if any)..");
                 stateProvider.Save();
@@ -353,7 +353,7 @@ namespace ZalviVia
 
                 _logger.Trace("StateMgr is ready..Trying to execute GetProductListing.DoProcess()..and serialize the response");
 
-                sOutput = ((BusinessEntity)_comp.DoProcess(stateProvider, entityInput)).Serialize(GetOutputFormat());
+                sOutput = _comp.DoProcess(stateProvider, entityInput).Serialize(GetOutputFormat());
 
                 _logger.Trace("Executed GetProductListing.DoProcess()..Trying to save to session (if any)..");
                 stateProvider.Save();
@@ -413,7 +413,7 @@ namespace ZalviVia
 
                 _logger.Trace("StateMgr is ready..Trying to execute GetProductListingDetail.DoProcess()..and serialize the response");
 
-                sOutput = ((BusinessEntity)_comp.DoProcess(stateProvider, entityInput)).Serialize(GetOutputFormat());
+                sOutput = _comp.DoProcess(stateProvider, entityInput).Serialize(GetOutputFormat());
 
                 _logger.Trace("Executed GetProductListingDetail.DoProcess()..Trying to save to session (if any)..");
                 stateProvider.Save();

@@ -99,7 +99,7 @@ namespace ZalviVia.OBNORA
                 _logger.Trace("StateMgr is ready..Trying to execute MobileGetProductDetail.DoProcess()..and serialize the response");
 
                 // execute request
-                response = manager.DoProcess(bocStateProvider, (BusinessEntity)entity).Serialize(GetOutputFormat());
+                response = manager.DoProcess(bocStateProvider, entity).Serialize(GetOutputFormat());
 
                 // Save runs only after both DoProcess and Serialize have succeeded. If either one
                 // throws, control jumps to a catch block and the provider is never saved.
@@ -210,7 +210,7 @@ namespace ZalviVia.OBNORA
                 _logger.Trace("StateMgr is ready..Trying to execute MobileGetProductList.DoProcess()..and serialize the response");
 
                 // execute request
-                response = manager.DoProcess(bocStateProvider, (BusinessEntity)entity).Serialize(GetOutputFormat());
+                response = manager.DoProcess(bocStateProvider, entity).Serialize(GetOutputFormat());
 
                 // Reaching this point means DoProcess and serialization both finished. The
                 // response now holds its final text, and only the save and the wrapping call
@@ -310,7 +310,7 @@ namespace ZalviVia.OBNORA
                 _logger.Trace("StateMgr is ready..Trying to execute MobileGetProductListWithSearch.DoProcess()..and serialize the response");
 
                 // execute request
-                response = manager.DoProcess(bocStateProvider, (BusinessEntity)entity).Serialize(GetOutputFormat());
+                response = manager.DoProcess(bocStateProvider, entity).Serialize(GetOutputFormat());
 
                 _logger.Trace("Executed MobileGetProductListWithSearch.DoProcess()..Trying to save to session (if any)..");
 
@@ -402,7 +402,7 @@ namespace ZalviVia.OBNORA
                 _logger.Trace("StateMgr is ready..Trying to execute MobileGetProfile.DoProcess()..and serialize the response");
 
                 // execute request
-                response = manager.DoProcess(bocStateProvider, (BusinessEntity)entity).Serialize(GetOutputFormat());
+                response = manager.DoProcess(bocStateProvider, entity).Serialize(GetOutputFormat());
 
                 _logger.Trace("Executed MobileGetProfile.DoProcess()..Trying to save to session (if any)..");
 
@@ -493,7 +493,7 @@ namespace ZalviVia.OBNORA
                 _logger.Trace("StateMgr is ready..Trying to execute MobileGetPurchaseHistory.DoProcess()..and serialize the response");
 
                 // execute request
-                response = manager.DoProcess(bocStateProvider, (BusinessEntity)entity).Serialize(GetOutputFormat());
+                response = manager.DoProcess(bocStateProvider, entity).Serialize(GetOutputFormat());
 
                 _logger.Trace("Executed MobileGetPurchaseHistory.DoProcess()..Trying to save to session (if any)..");
 
@@ -584,7 +584,7 @@ namespace ZalviVia.OBNORA
                 _logger.Trace("StateMgr is ready..Trying to execute MobileGetRelationships.DoProcess()..and serialize the response");
 
                 // execute request
-                response = manager.DoProcess(bocStateProvider, (BusinessEntity)entity).Serialize(GetOutputFormat());
+                response = manager.DoProcess(bocStateProvider, entity).Serialize(GetOutputFormat());
 
                 _logger.Trace("Executed MobileGetRelationships.DoProcess()..Trying to save to session (if any)..");
 
@@ -672,7 +672,7 @@ namespace ZalviVia.OBNORA
                 _logger.Trace("StateMgr is ready..Trying to execute MobileGetSessionDetail.DoProcess()..and serialize the response");
 
                 // execute request
-                response = manager.DoProcess(bocStateProvider, (BusinessEntity)entity).Serialize(GetOutputFormat());
+                response = manager.DoProcess(bocStateProvider, entity).Serialize(GetOutputFormat());
 
                 // Save follows serialization, so any failure in DoProcess or Serialize skips it
                 // and falls through to the catch blocks.
