@@ -52,7 +52,7 @@ namespace ZalviVia.OBNORA
                 responsePayload = spManagerInstance.DoProcess(bocStateProvider, serializableEntity).Serialize(this.GetOutputFormat());
 
                 _logger.Trace("Executed GetCrossSell.DoProcess()..Trying to save to session (if any)..");
-                //Step 6 : Save to session (if session would have other node types)
+                //Save to session (if session would have other node types)
 
                 bocStateProvider.Save();
 
@@ -116,7 +116,7 @@ namespace ZalviVia.OBNORA
                 responsePayload = spManagerInstance.DoProcess(bocStateProvider, serializableEntity).Serialize(this.GetOutputFormat());
 
                 _logger.Trace("Executed GetCurrencyCodes.DoProcess()..Trying to save to session (if any)..");
-                //Step 6 : Save to session (if session would have other node types)
+                //Save to session (if session would have other node types)
 
                 bocStateProvider.Save();
 
@@ -180,7 +180,7 @@ namespace ZalviVia.OBNORA
                 responsePayload = spManagerInstance.DoProcess(bocStateProvider, serializableEntity).Serialize(this.GetOutputFormat());
 
                 _logger.Trace("Executed GetCusCertificationDetails.DoProcess()..Trying to save to session (if any)..");
-                //Step 6 : Save to session (if session would have other node types)
+                //Save to session (if session would have other node types)
 
                 bocStateProvider.Save();
 
@@ -244,7 +244,7 @@ namespace ZalviVia.OBNORA
                 responsePayload = spManagerInstance.DoProcess(bocStateProvider, serializableEntity).Serialize(this.GetOutputFormat());
 
                 _logger.Trace("Executed GetCusCertifications.DoProcess()..Trying to save to session (if any)..");
-                //Step 6 : Save to session (if session would have other node types)
+                //Save to session (if session would have other node types)
 
                 bocStateProvider.Save();
 
@@ -308,7 +308,7 @@ namespace ZalviVia.OBNORA
                 responsePayload = spManagerInstance.DoProcess(bocStateProvider, serializableEntity).Serialize(this.GetOutputFormat());
 
                 _logger.Trace("Executed GetCusCommunicationMethodList.DoProcess()..Trying to save to session (if any)..");
-                //Step 6 : Save to session (if session would have other node types)
+                //Save to session (if session would have other node types)
 
                 bocStateProvider.Save();
 
@@ -372,7 +372,7 @@ namespace ZalviVia.OBNORA
                 responsePayload = spManagerInstance.DoProcess(bocStateProvider, serializableEntity).Serialize(this.GetOutputFormat());
 
                 _logger.Trace("Executed GetCusDonationHistory.DoProcess()..Trying to save to session (if any)..");
-                //Step 6 : Save to session (if session would have other node types)
+                //Save to session (if session would have other node types)
 
                 bocStateProvider.Save();
 
@@ -436,7 +436,7 @@ namespace ZalviVia.OBNORA
                 responsePayload = spManagerInstance.DoProcess(bocStateProvider, serializableEntity).Serialize(this.GetOutputFormat());
 
                 _logger.Trace("Executed GetCusHistoricalOrder.DoProcess()..Trying to save to session (if any)..");
-                //Step 6 : Save to session (if session would have other node types)
+                //Save to session (if session would have other node types)
 
                 bocStateProvider.Save();
 
