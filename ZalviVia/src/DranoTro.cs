@@ -217,10 +217,6 @@ namespace ZalviVia
                 var sw = new Stopwatch();
                 sw.Start();
                 HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "SaveCartWorkflowData";
-                if (string.IsNullOrWhiteSpace(shoppingCartItemId))
-                {
-                    throw new RuntimeException("Invalid value found for ShoppingCartItemId to SaveCartWorkflowData");
-                }
 
                 long itemID=0;
 

@@ -243,10 +243,6 @@ namespace ZalviVia.OBNORA
                 watch.Start();
                 HttpContext.Current.Items[PersonifyServiceOperationNameKey] = "SaveCartWorkflowData";
 
-                if (string.IsNullOrWhiteSpace(shoppingCartItemId))
-                {
-                    throw new Personify.DataServices.Common.Exceptions.RuntimeException("Invalid value found for ShoppingCartItemId to SaveCartWorkflowData");
-                }
                 long cartItemId;
                 if (!long.TryParse(shoppingCartItemId, out cartItemId))
                 {
